@@ -1,0 +1,89 @@
+using System.Collections;
+using UnityEngine;
+
+public class AnimHotFail : GameAnimationBase
+{
+	public const float ANIMATION_OFFSET = 0.1f;
+	public const float ANIMATION_TIME = 1f;
+	public const float ANIMATION_DELAY_ON_END = 0.5f;
+	public Vector3 fromPoint;
+	public Vector3 toPoint;
+	public BezierCurves bezierCurves;
+	public Transform ballTransform;
+
+	public static AnimParamsHotFail getParams(ElementBall ball)
+	{
+		return new AnimParamsHotFail(ball);
+	}
+
+	/// <summary>
+	/// Start and end points are the same; the curve only bows up through the ball's up axis and
+	/// comes back.
+	/// </summary>
+	public override void initialize()
+	{
+		ballTransform = _animParams.getElementBall().getTransform();
+		_offset = ANIMATION_OFFSET;
+		_time = ANIMATION_TIME;
+		// Literal 0.5 matches ANIMATION_DELAY_ON_END; keep the two in step.
+		_delayOnEnd = 0.5f;
+		fromPoint = ballTransform.position;
+		toPoint = fromPoint;
+		bezierCurves = new BezierCurves(fromPoint, fromPoint + ballTransform.up, toPoint + ballTransform.up, toPoint);
+	}
+
+	/// <summary>
+	/// Breaks the ball into parts along its fall direction, plays the fire crash sound, vibrates if
+	/// enabled and hides the heat-tint mesh.
+	/// </summary>
+	public override void onAnimationStart()
+	{
+		ElementBall component = ballTransform.GetComponent<ElementBall>();
+		Vector3 fallDirection = component.getFallDirection();
+		component.partsHolder.DestroyAinmation(fallDirection);
+		SoundController.instance.PlayBallCrashFire();
+		if (GameSettings.VibrationOn)
+		{
+			Handheld.Vibrate();
+		}
+		// GetComponentInChildren must find a BallHotColor, because GetComponent is called on its
+		// result before the null check.
+		MeshRenderer component2 = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
+		if (component2 != null)
+		{
+			component2.enabled = false;
+		}
+	}
+
+	/// <summary>
+	/// Makes every ElementBallPart in the scene fall, not only this ball's parts.
+	/// </summary>
+	private IEnumerator DestroyAnimation()
+	{
+		yield return new WaitForSeconds(0.05f);
+		ElementBallPart[] array = Object.FindObjectsOfType<ElementBallPart>();
+		foreach (ElementBallPart elementBallPart in array)
+		{
+			elementBallPart.Fall();
+		}
+	}
+
+	public override void onAnimation()
+	{
+	}
+
+	/// <summary>
+	/// Puts the ball back on its starting point, since toPoint equals fromPoint.
+	/// </summary>
+	public override void onAnimationEnd()
+	{
+		ballTransform.position = toPoint;
+	}
+
+	public override void destroySelf()
+	{
+		ballTransform = null;
+		bezierCurves = null;
+		base.destroySelf();
+	}
+}

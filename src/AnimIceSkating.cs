@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class AnimIceSkating : AnimMoveBase
+{
+	public const float ANIMATION_TIME = 0.25f;
+	public const float DISTANCE = 1f;
+	public const float ROTATE_ANGLE_MESH = 120f;
+
+	public static AnimParamsIceSkating getParams(ElementBall ball)
+	{
+		return new AnimParamsIceSkating(ball);
+	}
+
+	public override void initialize()
+	{
+		base.initialize();
+		_time = 0.25f;
+		fromPoint = ballTransform.position;
+		// Slides exactly one unit forward and leaves the result unrounded.
+		toPoint = fromPoint + 1f * ballTransform.forward;
+		initializeAngles(0f, 120f);
+	}
+
+	/// <summary>
+	/// Moves by the fraction of the 0.25 s that this frame used; the sum reaches the full distance
+	/// only if frames add up to exactly 0.25 s.
+	/// </summary>
+	public override void onAnimation()
+	{
+		float num = Time.deltaTime / 0.25f;
+		ballTransform.position += (toPoint - fromPoint) * num;
+		float angle = 120f * Time.deltaTime / 0.25f;
+		ballMeshTransform.RotateAround(ballMeshTransform.position, ballMeshTransform.right, angle);
+	}
+}

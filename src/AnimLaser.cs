@@ -1,0 +1,61 @@
+using UnityEngine;
+
+public class AnimLaser : GameAnimationBase
+{
+	public const float ANIMATION_TIME = 1f;
+	public const float ANIMATION_VISIBLE_TIME = 0.1f;
+	public const float ANIMATION_INVISIBLE_TIME = 0.05f;
+	public const float ANIMATION_DELAY_ON_END = 0.5f;
+	public Transform ballMeshTransform;
+	public Renderer ballMeshRenderer;
+	public float stateTime;
+	public bool visible;
+
+	/// <summary>
+	/// Returns capture params, not laser-specific ones.
+	/// </summary>
+	public static AnimParamsCaptured getParams(ElementBall ball)
+	{
+		return new AnimParamsCaptured(ball);
+	}
+
+	public override void initialize()
+	{
+		ballMeshTransform = _animParams.getElementBall().getBallMeshTransform();
+		ballMeshRenderer = ballMeshTransform.GetComponent<Renderer>();
+		_time = 1f;
+		_delayOnEnd = 0.5f;
+		// stateTime and visible are set up for blinking, but onAnimation leaves them unused.
+		stateTime = 1f - 0.1f;
+		visible = true;
+	}
+
+	public override void onAnimationStart()
+	{
+		// Acts on the first ElementBall in the scene rather than the params' ball.
+		ElementBall elementBall = Object.FindObjectOfType<ElementBall>();
+		Vector3 fallDirection = elementBall.getFallDirection();
+		elementBall.partsHolder.DestroyAinmation(fallDirection);
+		SoundController.instance.PlayBallCrashLaser();
+		// This call chain needs a BallHotColor child to exist before the null check runs.
+		MeshRenderer component = elementBall.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
+		if (component != null)
+		{
+			component.enabled = false;
+		}
+	}
+
+	public override void onAnimation()
+	{
+	}
+
+	public override void onAnimationEnd()
+	{
+	}
+
+	public override void destroySelf()
+	{
+		ballMeshTransform = null;
+		base.destroySelf();
+	}
+}

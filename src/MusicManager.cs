@@ -1,0 +1,78 @@
+using UnityEngine;
+
+
+public class MusicManager : MonoBehaviour
+{
+	
+	private AudioSource audioSource;
+
+
+	/// <summary>
+	/// Built once from the GameMusic prefab and kept across scenes; later calls return the same
+	/// instance.
+	/// </summary>
+	public static MusicManager getManager()
+	{
+		if (audioManager == null)
+		{
+			GameObject mgo = ResourcesBase.load("Prefabs/Main/GameMusic") as GameObject;
+			GameObject audioManager_GO = Instantiate(mgo) as GameObject;
+			audioManager_GO.name = "GameMusic";
+			DontDestroyOnLoad(audioManager_GO);
+			audioManager = audioManager_GO.AddComponent<MusicManager>();
+		}
+
+		return audioManager;
+	}
+
+
+	/// <summary>
+	/// Adds the source this class plays through; music starts only if sound is on.
+	/// </summary>
+	public void initialize()
+	{
+		audioSource = gameObject.AddComponent<AudioSource>();
+
+		if (LocalUserSettings.getSettings().isSoundOn())
+		{
+			play();
+		}
+	}
+
+
+	public void changeSettingsSound(bool isOn)
+	{
+		if (isOn)
+		{
+			play();
+		}
+		else
+		{
+			stop();
+		}
+	}
+
+	public AudioSource getSource()
+	{
+		return audioSource;
+	}
+	
+	
+	public void play()
+	{
+		audioSource.Play();
+	}	
+	
+	public void pause()
+	{
+		audioSource.Pause();
+	}
+	
+	public void stop()
+	{
+		audioSource.Stop();
+	}
+	
+	private static MusicManager audioManager = null;
+
+}

@@ -1,0 +1,79 @@
+using UnityEngine;
+
+
+public class PlaneBase : MonoBehaviour
+{
+	public static string getPrefabNamePlane()
+	{
+		return "Prefabs/UIPlane/Plane";
+	}
+	
+	public static string getPrefabNamePlaneBC()
+	{
+		return "Prefabs/UIPlane/PlaneBC";
+	}
+	
+	public static string getPrefabNamePlaneUnlit()
+	{
+		return "Prefabs/UIPlane/PlaneUnlit";
+	}
+	
+	public static string getPrefabNamePlaneUnlitBC()
+	{
+		return "Prefabs/UIPlane/PlaneUnlitBC";
+	}
+
+
+
+	public static GameObject createPlane(string name, string textureName, float width, float height, 
+	                                     Vector3 position, Quaternion rotation, bool boxCollider)
+	{
+		return createPlane(name, textureName, width, height, position, rotation, boxCollider, true);
+	}
+	
+	/// <summary>
+	/// Prefab choice: alpha with collider gives PlaneBC, and alpha alone gives Plane. No alpha with
+	/// collider gives PlaneUnlitBC, and no alpha without collider gives PlaneUnlit.
+	/// </summary>
+	public static GameObject createPlane(string name, string textureName, float width, float height, 
+	                                     Vector3 position, Quaternion rotation, bool boxCollider, bool containsAlpha)
+	{
+		string containsAlphaString = getPrefabNamePlane();
+
+		if (containsAlpha)
+		{
+			if (boxCollider)
+			{
+				containsAlphaString =  getPrefabNamePlaneBC();
+			}
+		}
+		else
+		{
+			if (boxCollider)
+			{
+				containsAlphaString = getPrefabNamePlaneUnlitBC();
+			}
+			else
+			{
+				containsAlphaString = getPrefabNamePlaneUnlit();
+			}
+		}
+
+		
+		GameObject go = Instantiate(ResourcesBase.load(containsAlphaString) as GameObject, position, rotation) as GameObject;
+		// Width and height scale x and z; y stays 1.
+		go.transform.localScale = new Vector3(width, 1, height);
+		go.name = name;
+		
+		// A null textureName keeps the prefab's texture. Renderer.material gives this plane its
+		// own material copy.
+		if (textureName != null)
+		{
+			Texture texture = ResourcesBase.load(textureName) as Texture;
+			go.GetComponent<Renderer>().material.mainTexture = texture;
+		}
+
+		return go;
+	}
+
+}

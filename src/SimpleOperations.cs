@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class SimpleOperations : MonoBehaviour
+{
+
+	public SimpleOperations ()
+	{
+	}
+
+	/// <summary>
+	/// Vector3 is a struct, so the caller's vector is unchanged in both branches.
+	/// </summary>
+	public static Vector3 getRoundedVector (Vector3 vector, bool createNew)
+	{
+		if (createNew) {
+			vector.x = Mathf.Round (vector.x);
+			vector.y = Mathf.Round (vector.y);
+			vector.z = Mathf.Round (vector.z);
+			return vector;
+		} else {
+			return new Vector3 (Mathf.Round (vector.x), Mathf.Round (vector.y), Mathf.Round (vector.z));
+		}
+	}
+}
