@@ -28,7 +28,8 @@ public enum BallMoveType
 	Impossible,
 	MoveSimple,
 	MoveOnCubeInside,
-	MoveOnCubeOutside
+	MoveOnCubeOutside,
+	MoveStop
 }
 
 public enum BallJumpType
@@ -80,4 +81,5 @@ public enum ElementsAroundType
 	Up,
 	UpForward,
 	UpForwardNext,
+	Center,
 };

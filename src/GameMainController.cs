@@ -155,7 +155,7 @@ public class GameMainController : MonoBehaviour
 		
 		if( gameAnimationManager.isAnimationNow() )
 		{
-			if( gameAnimationManager.getAnimationNowType() == GameAnimationType.MoveForward ||
+			if( gameAnimationManager.getAnimationNowType() == GameAnimationType.Move ||
 				gameAnimationManager.getAnimationNowType() == GameAnimationType.RotateBall )
 			{
 				animPossible = true;
@@ -389,7 +389,7 @@ public class GameMainController : MonoBehaviour
 				// When the move is blocked, the camera leans forward to show that the move cannot
 				// be made.
 				if( 	Input.GetKey (KeyCode.DownArrow) ||
-						ballMoveParams.getMoveType() == BallMoveType.CantMove ||
+						ballMoveParams.getMoveType() == BallMoveType.Impossible ||
 						threshold == true)
 				{					
 					// With the keyboard, a short threshold keeps the lean going after a quick key

@@ -95,7 +95,7 @@ public class LevelElements : MonoBehaviour {
 				LevelElementType	type  = (LevelElementType)System.Enum.Parse(typeof(LevelElementType), 
 				                                                                elementGO.tag);
 
-				if(type == LevelElementType.BrickSimple){
+				if(type == LevelElementType.Brick){
 					
 					elements[typeInd] = ElementBrick.getElement(elementGO);
 

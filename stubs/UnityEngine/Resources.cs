@@ -1,0 +1,185 @@
+// Part of the stand-in for the Unity engine: Resources.Load reads <Host.ResourcesRoot>/<path>.<ext>.
+// The extension gives the asset: .json a prefab (a GameObject template outside the scenes, see
+// Prefabs.cs), .mat a Material, .png/.jpg/.jpeg/.psd/.tga a Texture2D (a Sprite when a Sprite is
+// asked for), .wav/.mp3/.ogg an AudioClip, .ttf/.otf a Font, .anim an AnimationClip, .txt/.xml/
+// .bytes/.csv a TextAsset holding the file's text and bytes. Apart from prefabs and text assets the
+// files are blank placeholders: the asset carries only the file's name. A missing file gives null. Paths match files and folders ignoring case; loaded assets are cached per path.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public string text { get; internal set; }
+		public byte[] bytes { get; internal set; }
+	}
+
+	public static class Resources
+	{
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		static readonly string[] extensions =
+		{
+			".json", ".mat", ".png", ".jpg", ".jpeg", ".psd", ".tga", ".wav", ".mp3", ".ogg", ".ttf", ".otf", ".anim", ".txt",
+			".xml", ".bytes", ".csv"
+		};
+
+		internal static void ClearCache()
+		{
+			cache.Clear();
+		}
+
+		public static Object Load(string path)
+		{
+			return Load(path, typeof(Object));
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path, typeof(T)) as T;
+		}
+
+		/// <summary>The asset at the path of a type assignable to systemTypeInstance, or null.</summary>
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			foreach (string file in Candidates(path))
+			{
+				string ext = Path.GetExtension(file).ToLowerInvariant();
+				Type kind = KindOf(ext);
+				if (kind == typeof(Texture2D) && systemTypeInstance == typeof(Sprite))
+				{
+					kind = typeof(Sprite);
+				}
+				if (kind == null || !systemTypeInstance.IsAssignableFrom(kind))
+				{
+					continue;
+				}
+				string key = file + "|" + kind.Name;
+				Object asset;
+				if (!cache.TryGetValue(key, out asset) || !Object.IsAlive(asset))
+				{
+					asset = Create(file, kind);
+					cache[key] = asset;
+				}
+				return asset;
+			}
+			return null;
+		}
+
+		static Type KindOf(string ext)
+		{
+			switch (ext)
+			{
+				case ".json":
+					return typeof(GameObject);
+				case ".mat":
+					return typeof(Material);
+				case ".png":
+				case ".jpg":
+				case ".jpeg":
+				case ".psd":
+				case ".tga":
+					return typeof(Texture2D);
+				case ".wav":
+				case ".mp3":
+				case ".ogg":
+					return typeof(AudioClip);
+				case ".ttf":
+				case ".otf":
+					return typeof(Font);
+				case ".anim":
+					return typeof(AnimationClip);
+				case ".txt":
+				case ".xml":
+				case ".bytes":
+				case ".csv":
+					return typeof(TextAsset);
+			}
+			return null;
+		}
+
+		static Object Create(string file, Type kind)
+		{
+			string name = Path.GetFileNameWithoutExtension(file);
+			Object asset;
+			if (kind == typeof(GameObject))
+			{
+				return PrefabLoader.LoadPrefab(file);
+			}
+			else if (kind == typeof(Material))
+			{
+				asset = new Material();
+			}
+			else if (kind == typeof(Texture2D))
+			{
+				asset = new Texture2D(0, 0);
+			}
+			else if (kind == typeof(TextAsset))
+			{
+				TextAsset text = new TextAsset();
+				text.bytes = File.ReadAllBytes(file);
+				text.text = File.ReadAllText(file);
+				asset = text;
+			}
+			else if (kind == typeof(Sprite))
+			{
+				Texture2D texture = new Texture2D(0, 0);
+				texture.name = name;
+				asset = Sprite.Create(texture, new Rect(0f, 0f, 0f, 0f), new Vector2(0.5f, 0.5f));
+			}
+			else
+			{
+				asset = (Object)Activator.CreateInstance(kind, true);
+			}
+			asset.name = name;
+			return asset;
+		}
+
+		/// <summary>Files "<root>/<path>.<known extension>", folders and names matched ignoring case.</summary>
+		static List<string> Candidates(string path)
+		{
+			List<string> result = new List<string>();
+			string dir = Host.ResourcesRoot;
+			string[] parts = path.Replace('\\', '/').Split('/', StringSplitOptions.RemoveEmptyEntries);
+			if (parts.Length == 0 || !Directory.Exists(dir))
+			{
+				return result;
+			}
+			for (int i = 0; i < parts.Length - 1; i++)
+			{
+				string next = null;
+				foreach (string d in Directory.GetDirectories(dir))
+				{
+					if (string.Equals(Path.GetFileName(d), parts[i], StringComparison.OrdinalIgnoreCase))
+					{
+						next = d;
+						if (Path.GetFileName(d) == parts[i])
+						{
+							break;
+						}
+					}
+				}
+				if (next == null)
+				{
+					return result;
+				}
+				dir = next;
+			}
+			string last = parts[parts.Length - 1];
+			string[] files = Directory.GetFiles(dir);
+			foreach (string ext in extensions)
+			{
+				foreach (string f in files)
+				{
+					if (string.Equals(Path.GetFileName(f), last + ext, StringComparison.OrdinalIgnoreCase))
+					{
+						result.Add(f);
+					}
+				}
+			}
+			return result;
+		}
+	}
+}
