@@ -43,7 +43,7 @@ public class LevelItemUI : BaseItemUI {
             levelImage.GetComponent<Image>().enabled = true;
         }
 
-        int levelStarsCount = LocalUserSettings.getSettings().getLevelStarsCount(worldNumber, levelNumber);
+        int levelStarsCount = GameSettings.GetStarsForLevel(worldNumber, levelNumber);
 
         // Star id is shown when the count reaches it. For example, 2 stars shows stars 1 and 2 and
         // hides star 3.

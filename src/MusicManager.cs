@@ -27,11 +27,11 @@ public class MusicManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Adds the source this class plays through; music starts only if sound is on.
+	/// Takes the GameMusic source this class plays through; music starts only if sound is on.
 	/// </summary>
 	public void initialize()
 	{
-		audioSource = gameObject.AddComponent<AudioSource>();
+		audioSource = gameObject.GetComponent<AudioSource>();
 
 		if (LocalUserSettings.getSettings().isSoundOn())
 		{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,7 +23,18 @@ public abstract class GameTest : IDisposable
 		Host.PlayerPrefsPath = prefsPath;
 		foreach (Type type in typeof(SceneBase).Assembly.GetTypes())
 		{
-			if (!type.IsGenericTypeDefinition && type.TypeInitializer != null)
+			if (type.IsGenericTypeDefinition)
+			{
+				continue;
+			}
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!field.IsLiteral && !field.IsInitOnly)
+				{
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+				}
+			}
+			if (type.TypeInitializer != null)
 			{
 				type.TypeInitializer.Invoke(null, null);
 			}

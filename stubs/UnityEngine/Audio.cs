@@ -14,6 +14,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute;
+		public bool loop;
+		public bool playOnAwake = true;
 		[NonSerialized] bool playing;
 
 		/// <summary>Every clip started by Play or PlayOneShot, in order (for tests).</summary>
@@ -38,6 +40,15 @@ namespace UnityEngine
 			if (clip != null)
 			{
 				played.Add(clip);
+			}
+		}
+
+		/// <summary>As in Unity, a source that plays on awake starts its clip when it is enabled.</summary>
+		internal override void EngineOnEnable()
+		{
+			if (playOnAwake)
+			{
+				Play();
 			}
 		}
 
