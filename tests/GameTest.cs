@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -15,29 +17,39 @@ public abstract class GameTest : IDisposable
 {
 	private readonly string prefsPath = Path.GetTempFileName();
 
+	/// <summary>
+	/// The game's static values as the first launch (with no saved PlayerPrefs) gives them.
+	/// </summary>
+	private static Dictionary<FieldInfo, object> freshStatics;
+
 	protected GameTest()
 	{
 		Host.Reset();
 		Host.RethrowExceptions = true;
 		File.WriteAllText(prefsPath, "{}");
 		Host.PlayerPrefsPath = prefsPath;
-		foreach (Type type in typeof(SceneBase).Assembly.GetTypes())
+		if (freshStatics == null)
 		{
-			if (type.IsGenericTypeDefinition)
+			freshStatics = new Dictionary<FieldInfo, object>();
+			foreach (Type type in typeof(SceneBase).Assembly.GetTypes())
 			{
-				continue;
-			}
-			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				if (!field.IsLiteral && !field.IsInitOnly)
+				if (type.IsGenericTypeDefinition)
 				{
-					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+					continue;
+				}
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					if (!field.IsLiteral && !field.IsInitOnly)
+					{
+						freshStatics[field] = field.GetValue(null);
+					}
 				}
 			}
-			if (type.TypeInitializer != null)
-			{
-				type.TypeInitializer.Invoke(null, null);
-			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> fresh in freshStatics)
+		{
+			fresh.Key.SetValue(null, fresh.Value);
 		}
 		Player.setScenes(null);
 	}

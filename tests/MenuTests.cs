@@ -9,8 +9,8 @@ public class MenuTests : GameTest
 	private static void StartMainMenu()
 	{
 		Player.setScenes(DataFolder("scenes"));
-		Host.LoadFirstScene("MainMenu");
-		Type("wait 0.1");
+		Host.LoadFirstScene(0);
+		Type("wait 1.1");
 	}
 
 	[Fact]
