@@ -4,6 +4,7 @@
 // the engine stand-in and takes input from typed lines:
 //   wait SECONDS | down KEY | up KEY | key KEY | click PATH | touch X Y | drag X Y | lift
 //   screen | where NAME | quit
+// With FIRST_SCENE the boot scene is built, then that scene is loaded at the first frame.
 // Each input line is followed by one frame; "key" is down, a frame, up, a frame.
 using System;
 using System.Collections.Generic;
@@ -82,13 +83,11 @@ public static class Player
 	public static int Main(string[] args)
 	{
 		setScenes(args.Length > 0 ? args[0] : null);
+		Host.LoadFirstScene(0);
 		if (args.Length > 1)
 		{
-			Host.LoadFirstScene(args[1]);
-		}
-		else
-		{
-			Host.LoadFirstScene(0);
+			// The boot scene's kept objects, such as the SoundController, come along to the first scene.
+			UnityEngine.SceneManagement.SceneManager.LoadScene(args[1]);
 		}
 
 		string line;

@@ -5,6 +5,7 @@ public class GameHUDPanelPresenter : MonoBehaviour
 {
 	public Text KeysText;
 	public Text ScoreText;
+	public Text TimerText;
 	public Button PauseButton;
 	public Button RotateLeftButton;
 	public Button RotateRightButton;

@@ -52,10 +52,12 @@ public class GameUI : MonoBehaviour
     
 	public void initializeTimer (int levelTime)
 	{
+        GameObject timerGO = gameHUDPanelPresenter.TimerText.gameObject;
+        gameTimer = GameTimer.getGameTimer(levelTime, timerGO);
 	}
 	
 	/// <summary>
-	/// Keys and score attach to the HUD's text objects, so initialize must run first.
+	/// Timer, keys and score attach to the HUD's text objects, so initialize must run first.
 	/// </summary>
 	public void initializeKeys (int keysCount)
 	{

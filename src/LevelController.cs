@@ -540,6 +540,7 @@ public class LevelController : MonoBehaviour {
 
 	private void onTimerRecieved(ElementTimer timer){
 
+		_gameMainController.getGameUI().getGameTimer().addTime(timer.getTimeBonus());
 		levelElements.destroyElement(timer);
 	}
 	
