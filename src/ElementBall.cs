@@ -63,9 +63,12 @@ public class ElementBall : MonoBehaviour
 		smoothLook.originalRotation = cameraTransform.parent.localRotation;
 	}
 
+	/// <summary>
+	/// Where no ball stands, as in a level with errors, the camera counts as at the origin.
+	/// </summary>
 	public static Vector3 getCameraPosition()
 	{
-		return cameraTransformNow.position;
+		return cameraTransformNow != null ? cameraTransformNow.position : Vector3.zero;
 	}
 
 	public Transform getTransform()

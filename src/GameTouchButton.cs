@@ -8,7 +8,7 @@ public class GameTouchButton : MonoBehaviour
 
     /// <summary>
     /// Look-around and view-level become full-screen invisible planes; the others are 150-unit
-    /// square planes, created inactive.
+    /// square planes.
     /// </summary>
     public static GameTouchButton getButton (GameTouchType type)
     {
@@ -25,7 +25,6 @@ public class GameTouchButton : MonoBehaviour
         GameTouchButton button = go.AddComponent<GameTouchButton>();
         button.initialize(type);
 
-        go.SetActive(false);
         return button;
     }
     

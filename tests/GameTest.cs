@@ -58,6 +58,49 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		File.Delete(prefsPath);
+		if (levelFolder != null)
+		{
+			Directory.Delete(levelFolder, true);
+		}
+	}
+
+	private string levelFolder;
+
+	/// <summary>
+	/// Writes a level scene file of the given elements, each "Prefab x y z" with optional extra
+	/// JSON keys after it, and plays it as the player does: the boot scene, then the level, past
+	/// its fly-in.
+	/// </summary>
+	protected void StartLevel(string name, int time, params string[] elements)
+	{
+		levelFolder = Path.Combine(Path.GetTempPath(), "level-" + Guid.NewGuid());
+		Directory.CreateDirectory(levelFolder);
+		List<string> objects = new List<string>();
+		objects.Add("{\"name\": \"Level\", \"components\": [{\"type\": \"LevelParams\", \"time\": " + time + "}, {\"type\": \"SceneGame\"}]}");
+		foreach (string element in elements)
+		{
+			string[] words = element.Split(new[] { ' ' }, 5);
+			objects.Add("{\"prefab\": \"Prefabs/Elements/" + words[0] + "\", \"position\": [" + words[1] + ", " + words[2] + ", " + words[3] + "]"
+				+ (words.Length > 4 ? ", " + words[4] : "") + "}");
+		}
+		File.WriteAllText(Path.Combine(levelFolder, name + ".json"), "{\"objects\": [" + string.Join(",\n", objects) + "]}");
+		Player.setScenes(levelFolder);
+		Host.LoadFirstScene(0);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
+		Type("wait 1.5");
+	}
+
+	/// <summary>
+	/// Unity's approximate vector equality.
+	/// </summary>
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True(expected == actual, "expected " + expected + ", got " + actual);
+	}
+
+	protected static ElementBall Ball
+	{
+		get { return UnityEngine.Object.FindObjectOfType<ElementBall>(); }
 	}
 
 	/// <summary>
