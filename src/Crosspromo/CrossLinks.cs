@@ -350,7 +350,7 @@ namespace Crosspromo
 			if (CommonAppsTable.transform.childCount >= 2)
 			{
 				CommonAppsTable.transform.GetChild(0).SetParent(SideAppsTable.transform);
-				CommonAppsTable.transform.GetChild(1).SetParent(SideAppsTable.transform);
+				CommonAppsTable.transform.GetChild(0).SetParent(SideAppsTable.transform);
 			}
 			
 			

@@ -82,7 +82,7 @@ namespace Crosspromo
 }
 	public static class Main 
 	{
-		public static string ServerURL = "http://crosspromo.example/";
+		public static string ServerURL = System.Environment.GetEnvironmentVariable("CROSSPROMO_SERVER_URL") ?? "http://crosspromo.example/";
 		public static string bundleId;
 		public static Platform platform;
 		public static bool ShowedInThisLaunch;
