@@ -54,8 +54,8 @@ public class ChooseLevel : MonoBehaviour
 			LevelButtons[i].SetupLevelButton(world, level);
 		}
 
-		// Pages hold levels 1-10, 11-20 and 21-31. The level number indexes LevelButtons, so it
-		// must lie between 1 and the button count. Above 31, the holder stays where it was.
+		// Pages hold levels 1-10, 11-20 and 21-31. The level number indexes LevelButtons; open level
+		// 31 (the last world finished) selects the last button. Above 31, the holder stays where it was.
 		if(GameSettings.cameFromLevel)
 		{
 			if(GameSettings.lastPlayedLevel <= 10)
@@ -96,7 +96,7 @@ public class ChooseLevel : MonoBehaviour
 					LevelsHolder.transform.localPosition = new Vector3(StartLevelHolderPos.x - 2*moveDistance, StartLevelHolderPos.y, StartLevelHolderPos.z);;
 					currentPage = 3;
 				}
-				SetCurrentPointer(currentPage, LevelButtons[GameSettings.OpenLevels - 1].gameObject);
+				SetCurrentPointer(currentPage, LevelButtons[Mathf.Min(GameSettings.OpenLevels, LevelButtons.Count) - 1].gameObject);
 			}
 			else
 			{

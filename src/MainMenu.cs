@@ -33,6 +33,7 @@ public class MainMenu : MonoBehaviour {
     private string RateLink = "market://details?id=com.example.app";
 
     void Start() {
+        checkRateMessage();
     }
 
     private void UnlockAllLevels(){
@@ -112,6 +113,7 @@ public class MainMenu : MonoBehaviour {
         int gamesPlayed = PlayerPrefs.GetInt("LaunchCount");
         if ((gamesPlayed == 3) || (gamesPlayed == 10) || (gamesPlayed == 20)) {
             PlayerPrefs.SetInt("RateShown", 1);
+            PanelRateUs.SetActive(true);
         }
     }
 

@@ -624,6 +624,11 @@ namespace UnityEngine
 			return Math.Abs(f);
 		}
 
+		public static int Min(int a, int b)
+		{
+			return Math.Min(a, b);
+		}
+
 		public static float Clamp(float value, float min, float max)
 		{
 			if (value < min)

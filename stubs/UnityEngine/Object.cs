@@ -292,7 +292,12 @@ namespace UnityEngine
 				object value = f.GetValue(source);
 				if (value is Events.UnityEventBase)
 				{
-					// Listeners added at run time are not copied, as in Unity.
+					// Listeners added at run time are not copied, as in Unity; the editor's (persistent) ones are.
+					Events.UnityEventBase copyEvent = f.GetValue(copy) as Events.UnityEventBase;
+					if (copyEvent != null)
+					{
+						copyEvent.persistentCalls = (List<Events.PersistentCall>)CopyValue(((Events.UnityEventBase)value).persistentCalls, map);
+					}
 					continue;
 				}
 				f.SetValue(copy, CopyValue(value, map));

@@ -7,7 +7,9 @@
 // it: the k-th component entry of a type sets the copy's k-th component of that type, and children
 // entries with the name of a copied child are applied to it, others are added).
 // Values: numbers, strings, booleans, enum names, arrays for Vector2/3, Quaternion (Euler), Color,
-// Rect; lists/arrays of values; objects for [Serializable] classes and structs; for a GameObject,
+// Rect; lists/arrays of values; objects for [Serializable] classes and structs (so a UnityEvent, such as
+// a Button's "onClick": { "persistentCalls": [ { "target": "Path", "method": "Type.Method",
+// "intArgument": 1 } ] }, the editor's listeners; see UI.cs); for a GameObject,
 // Transform or component field, a path inside the file ("Child/Grandchild" from the file's root
 // object, "" or "." for the root; in a scene file the first name is a root object's) and, when no
 // such object is in the file, a prefab's Resources path; for an asset field, a Resources path.

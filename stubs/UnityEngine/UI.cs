@@ -1,5 +1,6 @@
-// Part of the stand-in for the Unity engine: canvases, UI text, images and buttons, UnityEvent, the
-// EventSystem with its selected object. Nothing is drawn; the components keep their values.
+// Part of the stand-in for the Unity engine: canvases, UI text, images and buttons, UnityEvent (with the
+// editor's persistent calls), the EventSystem with its selected object. Nothing is drawn; the
+// components keep their values.
 using System;
 using System.Collections.Generic;
 
@@ -64,6 +65,55 @@ namespace UnityEngine.Events
 
 	public abstract class UnityEventBase
 	{
+		/// <summary>The listeners set in the editor (in a scene or prefab file), called before the run-time ones.</summary>
+		public List<PersistentCall> persistentCalls = new List<PersistentCall>();
+	}
+
+	/// <summary>
+	/// A listener set in the editor: the public method "Type.Method" of target's component of that type, or
+	/// "Method" of target itself (such as SetActive), with no argument or the argument of its parameter's type.
+	/// </summary>
+	[Serializable]
+	public class PersistentCall
+	{
+		public GameObject target;
+		public string method;
+		public int intArgument;
+		public float floatArgument;
+		public string stringArgument;
+		public bool boolArgument;
+
+		internal void Invoke()
+		{
+			if (target == null)
+			{
+				return;
+			}
+			object receiver = target;
+			string name = method;
+			int dot = method.LastIndexOf('.');
+			if (dot >= 0)
+			{
+				string typeName = method.Substring(0, dot);
+				name = method.Substring(dot + 1);
+				receiver = target.components.Find(c => c.GetType().Name == typeName);
+			}
+			System.Reflection.MethodInfo m = receiver == null ? null : Array.Find(receiver.GetType().GetMethods(),
+				x => x.Name == name && x.GetParameters().Length <= 1);
+			if (m == null)
+			{
+				throw new MissingMethodException("Persistent call: no method " + method + " on " + target.name);
+			}
+			System.Reflection.ParameterInfo[] ps = m.GetParameters();
+			object[] args = null;
+			if (ps.Length == 1)
+			{
+				Type p = ps[0].ParameterType;
+				args = new object[] { p == typeof(int) ? intArgument : p == typeof(float) ? floatArgument
+					: p == typeof(bool) ? (object)boolArgument : stringArgument };
+			}
+			m.Invoke(receiver, System.Reflection.BindingFlags.DoNotWrapExceptions, null, args, null);
+		}
 	}
 
 	[Serializable]
@@ -83,6 +133,10 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			foreach (PersistentCall call in persistentCalls.ToArray())
+			{
+				call.Invoke();
+			}
 			foreach (UnityAction call in listeners.ToArray())
 			{
 				call();
