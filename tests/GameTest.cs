@@ -73,6 +73,11 @@ public abstract class GameTest : IDisposable
 	/// </summary>
 	protected void StartLevel(string name, int time, params string[] elements)
 	{
+		StartLevel(name, time, 1.5f, elements);
+	}
+
+	protected void StartLevel(string name, int time, float wait, params string[] elements)
+	{
 		levelFolder = Path.Combine(Path.GetTempPath(), "level-" + Guid.NewGuid());
 		Directory.CreateDirectory(levelFolder);
 		List<string> objects = new List<string>();
@@ -87,7 +92,7 @@ public abstract class GameTest : IDisposable
 		Player.setScenes(levelFolder);
 		Host.LoadFirstScene(0);
 		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
-		Type("wait 1.5");
+		Host.Run(wait);
 	}
 
 	/// <summary>
