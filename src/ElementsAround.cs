@@ -9,9 +9,14 @@ public class ElementsAround
 {
 	private LevelElementBase[] elements;
 
+	/// <summary>
+	/// Counted once, since Enum.GetValues allocates a new array on every call.
+	/// </summary>
+	private static int elementsCount = System.Enum.GetValues(typeof(ElementsAroundType)).Length;
+
 	public static int getElementsCount()
 	{
-		return System.Enum.GetValues(typeof(ElementsAroundType)).Length;
+		return elementsCount;
 	}
 
 	public static ElementsAround getElementsAround(LevelElementBase[] elementsAround)

@@ -29,7 +29,6 @@ public class UICamera : MonoBehaviour
 		uiCamera = gameObject.AddComponent<Camera>();
 		uiCamera.orthographic = true;
 		uiCamera.orthographicSize = DeviceResolution.getScreenInWorld().y / 2f;
-		uiCamera.depth = 1;
 		transform.rotation = Quaternion.Euler(90f, 0f, 0f);
 		showUIGroup(UIGroupType.Base);
 	}
