@@ -141,6 +141,7 @@ public class GameMainController : MonoBehaviour
 	public void setGameEnd()
 	{
 		gameEnd = true;
+		gameUI.getGameTimer().stopTimer();
 	}
 	
 	private void checkGameState()

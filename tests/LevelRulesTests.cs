@@ -68,6 +68,16 @@ public class LevelRulesTests : GameTest
 	}
 
 	[Fact]
+	public void TheTimerStopsWhenTheLevelEnds()
+	{
+		StartLevel("world1_level1", 6, Start, "Key 0 1 1", "Exit 0 1 2", "Brick 0 0 1");
+		Type("key up", "wait 0.5", "key up", "wait 8");
+		string screen = Player.screen();
+		Assert.Contains("popups: PopupLevelCompleted", screen);
+		Assert.DoesNotContain("PopupLevelFailed", screen);
+	}
+
+	[Fact]
 	public void HeatBuildsOnAHotBrickAndCoolsOffIt()
 	{
 		StartLevel("world1_level1", 60, Start, "HotBrick 0 0 1", "Brick 0 0 2");
