@@ -20,25 +20,19 @@ public class ComponentsTests : PanelTest
 	[InlineData("world2_level1", null)]
 	public void TutorialShowsTheTextOfTheFirstSevenLevelsWithControlOffUntilHidden(string scene, string key)
 	{
-		Tutorial tutorial = null;
-		Host.AddScene(scene, () =>
-		{
-			GameObject go = new GameObject("Tutorial");
-			go.SetActive(false);
-			tutorial = go.AddComponent<Tutorial>();
-			tutorial.tutotrialText = new GameObject("Text").AddComponent<Text>();
-			go.SetActive(true);
-		});
+		GameObject tutorial = null;
+		Host.AddScene(scene, () => tutorial = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Canvas/Tutorial")));
 		Host.LoadFirstScene(scene);
-		Assert.Equal(key != null, tutorial.gameObject.activeSelf);
+		Assert.Equal(key != null, tutorial.activeSelf);
 		Assert.Equal(key == null, GameTouchController.controllable);
 		if (key != null)
 		{
-			Assert.NotEqual(key, tutorial.tutotrialText.text);
-			Assert.Equal(Localisation.GetString(key), tutorial.tutotrialText.text);
-			tutorial.hideTutorial();
+			Text text = tutorial.transform.Find("Text").GetComponent<Text>();
+			Assert.NotEqual(key, text.text);
+			Assert.Equal(Localisation.GetString(key), text.text);
+			Type("click " + tutorial.name + "/ButtonOk");
 			Assert.True(GameTouchController.controllable);
-			Assert.False(tutorial.gameObject.activeSelf);
+			Assert.False(tutorial.activeSelf);
 		}
 	}
 
