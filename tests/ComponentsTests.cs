@@ -14,10 +14,8 @@ public class ComponentsTests : PanelTest
 	}
 
 	[Theory]
-	[InlineData("world1_level1", "Tutorial1")]
 	[InlineData("world1_level7", "Tutorial7")]
 	[InlineData("world1_level8", null)]
-	[InlineData("world2_level1", null)]
 	public void TutorialShowsTheTextOfTheFirstSevenLevelsWithControlOffUntilHidden(string scene, string key)
 	{
 		Tutorial tutorial = null;

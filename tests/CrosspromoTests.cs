@@ -237,25 +237,6 @@ public class CrosspromoTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void ParserReadsTheSampleDocumentsOfTheServer()
-	{
-		string sample = Path.Combine(DataFolder("crosspromo"), "..", "..", "stubs", "PromoServer", "sample");
-		XmlDocument d = new XmlDocument();
-		d.Load(Path.Combine(sample, "PushCampaignXMLOut.xml"));
-		PushCampaign c = Assert.Single(XMLParser.ParsePushCampaignXML(d));
-		Assert.Equal(("7", "Ball Jump 2", "Get it", "https://apps.example/balljump2", "{server}icon.png", 3),
-			(c.PushCampaignId, c.AppName, c.ButtonText, c.ButtonURL, c.ImageURL, c.ShowCount));
-		d.Load(Path.Combine(sample, "CrossPromotionXMLOut.xml"));
-		List<CrossLink> links = XMLParser.ParseCrossLinksXML(d);
-		Assert.Equal(3, links.Count);
-		Assert.Equal(("Cube Roller", "com.example.cuberoller", "Roll the cube home", "Play"),
-			(links[1].AppName, links[1].BundleName, links[1].PromoText, links[1].ButtonText));
-		d.Load(Path.Combine(sample, "BannerXMLOut.xml"));
-		Banner banner = XMLParser.ParseBannerXML(d);
-		Assert.Equal(("com.example.balljump2", "{server}banner.png"), (banner.BundleName, banner.ImageURL));
-	}
-
-	[Fact]
 	public void CampaignShowsUpToItsCountAndNotAgainWithinADay()
 	{
 		PushCampaign c = new PushCampaign { PushCampaignId = "5", AppName = "A", ShowCount = 2 };

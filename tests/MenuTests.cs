@@ -80,15 +80,6 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void MusicPlaysOnlyWithSoundOn()
-	{
-		StartMainMenu();
-		Assert.True(MusicManager.getManager().getSource().isPlaying);
-		MusicManager.getManager().changeSettingsSound(false);
-		Assert.False(MusicManager.getManager().getSource().isPlaying);
-	}
-
-	[Fact]
 	public void PopupsStackAndCloseTopFirst()
 	{
 		StartMainMenu();

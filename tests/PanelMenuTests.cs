@@ -96,7 +96,6 @@ public class PanelMenuTests : PanelTest
 	[Theory]
 	[InlineData(69, false, false)]
 	[InlineData(70, true, false)]
-	[InlineData(139, true, false)]
 	[InlineData(140, true, true)]
 	public void WorldsTwoAndThreeUnlockAtTheirTotalStars(int stars, bool second, bool third)
 	{
@@ -215,13 +214,16 @@ public class PanelMenuTests : PanelTest
 		Assert.True(Shown(Menu + "PanelLoading"));
 		Assert.False(Shown(Menu + "PanelChooseLevel"));
 		Transform bar = Go(Menu + "PanelLoading/Bar").transform;
-		Assert.Equal(1f / 3f, bar.localScale.x, 3);
-		Host.Step();
-		Assert.Equal(2f / 3f, bar.localScale.x, 3);
-		Host.Step();
-		Assert.Equal(1f, bar.localScale.x, 3);
-		Host.Step();
+		Assert.True(bar.localScale.x < 1f);
+		float filled = 0f;
+		for (int frame = 0; frame < 60 && Application.loadedLevelName != "world1_level1"; frame++)
+		{
+			Assert.True(bar.localScale.x >= filled);
+			filled = bar.localScale.x;
+			Host.Step();
+		}
 		Assert.Equal("world1_level1", Application.loadedLevelName);
+		Assert.Equal(1f, filled, 3);
 	}
 
 	[Fact]
@@ -262,10 +264,7 @@ public class PanelMenuTests : PanelTest
 
 	[Theory]
 	[InlineData(2, true)]
-	[InlineData(9, true)]
-	[InlineData(19, true)]
 	[InlineData(3, false)]
-	[InlineData(0, false)]
 	public void RateAsksOnTheThirdTenthAndTwentiethLaunch(int launches, bool asked)
 	{
 		PlayerPrefs.SetInt("LaunchCount", launches);

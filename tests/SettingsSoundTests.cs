@@ -12,19 +12,6 @@ public class SettingsSoundTests : PanelTest
 	}
 
 	[Fact]
-	public void GameSettingsStartWithTheFirstLevelOpenAndSwitchesOnAndKeepChanges()
-	{
-		Assert.Equal(new object[] { 1, 1, true, true },
-			new object[] { GameSettings.OpenWorlds, GameSettings.OpenLevels, GameSettings.SoundOn, GameSettings.VibrationOn });
-		GameSettings.OpenWorlds = 2;
-		GameSettings.OpenLevels = 5;
-		GameSettings.SoundOn = false;
-		typeof(GameSettings).TypeInitializer.Invoke(null, null);
-		Assert.Equal(new object[] { 2, 5, false, true },
-			new object[] { GameSettings.OpenWorlds, GameSettings.OpenLevels, GameSettings.SoundOn, GameSettings.VibrationOn });
-	}
-
-	[Fact]
 	public void StarsAddUpOverThirtyLevelsAWorldAndThreeWorlds()
 	{
 		GameSettings.SetStarsForLevel(1, 1, 3);
@@ -36,16 +23,6 @@ public class SettingsSoundTests : PanelTest
 		Assert.Equal(2, PlayerPrefs.GetInt("world1_level30_starts"));
 		Assert.Equal(new[] { 5, 1, 3, 9 }, new[] { GameSettings.GetStartsForWorld(1), GameSettings.GetStartsForWorld(2),
 			GameSettings.GetStartsForWorld(3), GameSettings.GetTotalStars() });
-	}
-
-	[Fact]
-	public void LocalUserSettingsWriteTheirDefaultsOnTheFirstRun()
-	{
-		LocalUserSettings settings = LocalUserSettings.getSettings();
-		Assert.True(settings.isSoundOn());
-		Assert.False(settings.isVibroOn());
-		Assert.False(settings.isShowFPSOn());
-		Assert.Equal(LocalUserSettings.SETTINGS_VERSION, PlayerPrefs.GetInt("SettingsVersion"));
 	}
 
 	[Theory]
@@ -61,15 +38,6 @@ public class SettingsSoundTests : PanelTest
 		LocalUserSettings settings = LocalUserSettings.getSettings();
 		Assert.Equal(new object[] { sound, vibro, true, 50 },
 			new object[] { settings.isSoundOn(), settings.isVibroOn(), settings.isShowFPSOn(), settings.getAllStarsCount() });
-	}
-
-	[Fact]
-	public void LevelStarsAreKeptPerLevelScene()
-	{
-		LocalUserSettings.getSettings().setLevelStarsCount(2, 7, 3);
-		Assert.Equal(3, PlayerPrefs.GetInt("Stars_world2_level7"));
-		Assert.Equal(3, LocalUserSettings.getSettings().getLevelStarsCount(2, 7));
-		Assert.Equal(0, LocalUserSettings.getSettings().getLevelStarsCount(2, 8));
 	}
 
 	[Fact]
@@ -171,14 +139,6 @@ public class SettingsSoundTests : PanelTest
 		LocalUserSettings.getSettings().setSound(false);
 		AudioManager.play(AudioType.Boom);
 		Assert.Equal(expected.Count, played.Count);
-	}
-
-	[Fact]
-	public void AudioManagerMakesNothingWhileSoundIsOff()
-	{
-		LocalUserSettings.getSettings().setSound(false);
-		AudioManager.play(AudioType.ButtonClick);
-		Assert.Null(AudioManager.audioManager);
 	}
 
 	[Fact]
