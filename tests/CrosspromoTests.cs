@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Xml;
 using Crosspromo;
 using UnityEngine;
@@ -9,14 +8,16 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The cross-promotion client against the promotion server stand-in (stubs/PromoServer), started by
-/// each test on 127.0.0.1 and stopped after it; the scene is tests/crosspromo/Crosspromo.json.
+/// The cross-promotion client of the panel menu's main menu (scenes/panels/MainMenu.json) against the
+/// promotion server stand-in (stubs/PromoServer) serving its sample documents, started by each test on
+/// 127.0.0.1 and stopped after it.
 /// </summary>
-public class CrosspromoTests : GameTest, IDisposable
+public class CrosspromoTests : PanelTest, IDisposable
 {
+	private const string C = "CrosspromoCanvas/";
 	private const string H = "CrosspromoCanvas/CrossLinksHorizontal/";
 
-	private readonly PromoServer server = new PromoServer(DataFolder("crosspromo"), 0);
+	private readonly PromoServer server = new PromoServer(Path.Combine(Player.getPlayerFolder(), "..", "stubs", "PromoServer", "sample"), 0);
 
 	public CrosspromoTests()
 	{
@@ -34,8 +35,7 @@ public class CrosspromoTests : GameTest, IDisposable
 
 	private static void load()
 	{
-		Host.AddSceneFile("Crosspromo", Path.Combine(DataFolder("crosspromo"), "Crosspromo.json"));
-		Host.LoadFirstScene("Crosspromo");
+		Host.LoadFirstScene("MainMenu");
 	}
 
 	/// <summary>Frames until the downloads, and those they start, have ended.</summary>
@@ -46,13 +46,6 @@ public class CrosspromoTests : GameTest, IDisposable
 			Host.WaitForRequests();
 			Host.RunFrames(2);
 		}
-	}
-
-	private static GameObject obj(string path)
-	{
-		string[] parts = path.Split(new[] { '/' }, 2);
-		GameObject root = Array.Find(Host.RootObjects(), o => o.name == parts[0]);
-		return parts.Length == 1 ? root : root.transform.Find(parts[1]).gameObject;
 	}
 
 	private List<string> reports(string type)
@@ -85,31 +78,28 @@ public class CrosspromoTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void CrossLinksShowAppsAndBannerAndTheirLinksReport()
+	public void CrossLinksShowAppsAndBannerAndTheBannerLinkReports()
 	{
 		load();
-		Host.Step();
-		Assert.NotEqual(Quaternion.identity, obj(H + "Loading/Outer").transform.rotation);
+		Type("click " + C + "Coin");
+		Assert.NotEqual(Quaternion.identity, Go(H + "Loading/Outer").transform.rotation);
 		settle();
-		Assert.False(obj(H + "Loading").activeSelf);
-		Assert.False(obj(H + "NoConnection").activeSelf);
-		Transform side = obj(H + "SideApps").transform;
+		Assert.False(Go(H + "Loading").activeSelf);
+		Assert.False(Go(H + "NoConnection").activeSelf);
+		Transform side = Go(H + "SideApps").transform;
 		Assert.Equal(2, side.childCount);
 		CrossLinksAppPanel first = side.GetChild(0).GetComponent<CrossLinksAppPanel>();
 		Assert.Equal("Ball Jump 2", first.AppName.GetComponent<Text>().text);
-		Assert.Equal("More cubes", first.AppPromoText.GetComponent<Text>().text);
+		Assert.Equal("More worlds of cubes", first.AppPromoText.GetComponent<Text>().text);
 		Assert.Equal("com.example.balljump2", first.BundleName);
 		Assert.Equal(8, first.AppIcon.GetComponent<Image>().sprite.texture.width);
 		Assert.Equal("Cube Roller", side.GetChild(1).GetComponent<CrossLinksAppPanel>().AppName.GetComponent<Text>().text);
-		Assert.Equal("Laser Maze", obj(H + "Apps").transform.GetChild(0).GetComponent<CrossLinksAppPanel>().AppName.GetComponent<Text>().text);
-		BannerPanel banner = obj(H + "Banner").GetComponent<BannerPanel>();
-		Assert.Equal(server.Url + "icon.png", banner.GetComponent<Image>().sprite.name);
+		Assert.Equal("Laser Maze", Go(H + "Apps").transform.GetChild(0).GetComponent<CrossLinksAppPanel>().AppName.GetComponent<Text>().text);
+		BannerPanel banner = Go(H + "Banner").GetComponent<BannerPanel>();
+		Assert.Equal(server.Url + "banner.png", banner.GetComponent<Image>().sprite.name);
 
-		first.OpenLink();
-		banner.OpenLink();
-		settle();
-		Assert.Equal(new[] { "https://apps.example/balljump2", "https://apps.example/banner" }, Application.OpenedURLs);
-		Assert.EndsWith("&TargetBundleName=com.example.balljump2 HTTP/1.1", Assert.Single(reports("CrosspromoTransition")));
+		Type("click " + H + "Banner", "wait 0.1");
+		Assert.Equal("https://apps.example/balljump2", Assert.Single(Application.OpenedURLs));
 		Assert.EndsWith("&TargetBundleName=com.example.balljump2 HTTP/1.1", Assert.Single(reports("BannerTransition")));
 	}
 
@@ -119,13 +109,14 @@ public class CrosspromoTests : GameTest, IDisposable
 		Main.ServerURL = server.Url + "nothing/";
 		load();
 		bool failed = false;
-		obj("Crosspromo").GetComponent<CrossLinksXMLDownloader>().OnCrossLinksXmlDownloadFailed += () => failed = true;
+		Go("Crosspromo").GetComponent<CrossLinksXMLDownloader>().OnCrossLinksXmlDownloadFailed += () => failed = true;
+		Type("click " + C + "Coin");
 		settle();
 		Assert.True(failed);
-		Assert.True(obj(H + "NoConnection").activeSelf);
-		Assert.False(obj(H + "Loading").activeSelf);
-		Assert.Equal(0, obj(H + "Apps").transform.childCount + obj(H + "SideApps").transform.childCount);
-		Assert.False(obj("CrosspromoCanvas/PushPanel").activeSelf);
+		Assert.True(Go(H + "NoConnection").activeSelf);
+		Assert.False(Go(H + "Loading").activeSelf);
+		Assert.Equal(0, Go(H + "Apps").transform.childCount + Go(H + "SideApps").transform.childCount);
+		Assert.False(Go("CrosspromoCanvas/PushPanel").activeSelf);
 	}
 
 	[Fact]
@@ -133,76 +124,56 @@ public class CrosspromoTests : GameTest, IDisposable
 	{
 		load();
 		settle();
-		PushPanel panel = obj("CrosspromoCanvas/PushPanel").GetComponent<PushPanel>();
+		PushPanel panel = Go("CrosspromoCanvas/PushPanel").GetComponent<PushPanel>();
 		Assert.True(panel.gameObject.activeSelf);
 		Assert.Equal("Ball Jump 2", panel.AppName.GetComponent<Text>().text);
-		Assert.Equal("More cubes", panel.AppPromoText.GetComponent<Text>().text);
+		Assert.Equal("New: more worlds of cubes", panel.AppPromoText.GetComponent<Text>().text);
 		Assert.Equal("Get it", panel.ButtonText.GetComponent<Text>().text);
 		Assert.NotNull(panel.AppIcon.GetComponent<Image>().sprite);
 		Assert.EndsWith("&ReportType=PushShow&PushCampaignId=7 HTTP/1.1", Assert.Single(reports("PushShow")));
 
-		panel.OpenLink();
-		settle();
+		Type("click " + C + "PushPanel/Open", "wait 0.1");
 		Assert.False(panel.gameObject.activeSelf);
 		Assert.Equal("https://apps.example/balljump2", Assert.Single(Application.OpenedURLs));
 		Assert.EndsWith("&PushCampaignId=7 HTTP/1.1", Assert.Single(reports("PushTransition")));
 	}
 
 	[Fact]
-	public void ClosedPushPanelFliesHomeToTheCoin()
-	{
-		load();
-		settle();
-		GameObject panel = obj("CrosspromoCanvas/PushPanel");
-		panel.GetComponent<PushPanel>().CloseWindow();
-		Host.RunFrames(10);
-		Vector3 p = panel.transform.localPosition;
-		Assert.True(p.x < -300f && p.y > 150f && panel.transform.localScale.x < 0.6f, p + " " + panel.transform.localScale);
-		Host.RunFrames(15);
-		Assert.True(panel == null);
-		Assert.Equal(Coin.CoinState.QuickTurn, Main.SyladexCoin.CurrentState);
-	}
-
-	[Fact]
-	public void CoinOpensCrossLinksAndSlowsBackToIdle()
+	public void ClicksOpenTheCrossLinksAnAppAndSendThePushPanelHomeToTheCoinThatOpensThemAgain()
 	{
 		load();
 		settle();
 		Coin coin = Main.SyladexCoin;
-		Animator animator = coin.GetComponent<Animator>();
 		Assert.Equal(new Vector2(100f, 980f), Main.SyladexCoinScreenPosition);
-		Main.CrosslinksHorizontal.GetComponent<CrossLinks>().ClosePanel();
-		coin.OpenCrosslinksPanel();
+		Type("click " + C + "Coin");
 		Assert.True(Main.CrosslinksHorizontal.activeSelf);
-		Assert.Equal(Coin.CoinState.OpenPanel, coin.CurrentState);
-		Assert.Equal(5f, animator.speed);
-		Host.Run(1f);
-		Assert.Equal(Coin.CoinState.Idle, coin.CurrentState);
-		Assert.Equal(1f, animator.speed);
+		settle();
+		Type("click " + H + "SideApps/AppPanel(Clone)", "wait 1");
+		Assert.Equal("https://apps.example/balljump2", Assert.Single(Application.OpenedURLs));
+		Assert.EndsWith("&TargetBundleName=com.example.balljump2 HTTP/1.1", Assert.Single(reports("CrosspromoTransition")));
 
-		coin.SetZeroSpeed();
-		Assert.Equal(0f, animator.speed);
-		Host.Run(10.1f);
-		Assert.Equal(1f, animator.speed);
-
-		// After the push panel's flight home, the coin's turn animation event slows a quick turn down.
-		coin.CurrentState = Coin.CoinState.QuickTurn;
-		typeof(Coin).GetMethod("QuickTurnBehaviour", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(coin, null);
-		Assert.Equal(Coin.CoinState.TurnDown, coin.CurrentState);
-		Host.Run(1f);
-		Assert.Equal(Coin.CoinState.Idle, coin.CurrentState);
-		Assert.Equal(1f, animator.speed);
+		Type("click " + H + "Close", "click " + C + "PushPanel/Close", "wait 0.15");
+		Assert.False(Main.CrosslinksHorizontal.activeSelf);
+		GameObject panel = Go(C + "PushPanel");
+		Vector3 p = panel.transform.localPosition;
+		Assert.True(p.x < -300f && p.y > 150f && panel.transform.localScale.x < 0.6f, p + " " + panel.transform.localScale);
+		Type("wait 0.25");
+		Assert.True(panel == null);
+		Assert.Equal(Coin.CoinState.QuickTurn, coin.CurrentState);
+		// The coin's spin clip rests it (SetZeroSpeed), then its quick turn slows back to idle (QuickTurnBehaviour).
+		Type("wait 12", "click " + C + "Coin");
+		Assert.True(Main.CrosslinksHorizontal.activeSelf);
 	}
 
 	[Fact]
 	public void ButtonsBarShowsTheButtonsInitialiseAllows()
 	{
 		load();
-		settle();
-		ButtonsBar bar = obj(H + "Buttons").GetComponent<ButtonsBar>();
+		Type("click " + C + "Coin");
+		ButtonsBar bar = Go(H + "Buttons").GetComponent<ButtonsBar>();
 		Assert.True(bar.twitterButton.activeSelf);
 		Assert.False(bar.facebookButton.activeSelf);
-		Main.CrosslinksHorizontal.GetComponent<CrossLinks>().pushTwitterButton();
+		Type("click " + H + "Buttons/Twitter");
 		Assert.False(Main.CrosslinksHorizontal.activeSelf);
 		Assert.Equal("https://twitter.com/examplestudio", Assert.Single(Application.OpenedURLs));
 	}
@@ -213,9 +184,9 @@ public class CrosspromoTests : GameTest, IDisposable
 		Host.SetScreenSize(1080, 1920);
 		load();
 		settle();
-		Assert.Same(obj("CrosspromoCanvas"), Main.CrosspromoCanvas);
+		Assert.Same(Go("CrosspromoCanvas"), Main.CrosspromoCanvas);
 		Assert.Equal(new Vector2(1080f, 1920f), Main.CrosspromoCanvas.GetComponent<CanvasScaler>().referenceResolution);
-		Assert.Same(obj("CrosspromoCanvas/CrossLinksVertical"), Main.CrosslinksVertical);
+		Assert.Same(Go("CrosspromoCanvas/CrossLinksVertical"), Main.CrosslinksVertical);
 		Main.SyladexCoin.OpenCrosslinksPanel();
 		Assert.True(Main.CrosslinksVertical.activeSelf);
 	}

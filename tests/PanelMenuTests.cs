@@ -16,6 +16,8 @@ public abstract class PanelTest : GameTest
 	protected PanelTest()
 	{
 		Player.setScenes(Path.Combine(Player.getPlayerFolder(), "..", "scenes", "panels"));
+		// The main menu's cross-promotion client asks this machine, where no promotion server answers.
+		Crosspromo.Main.ServerURL = "http://127.0.0.1:9/";
 	}
 
 	/// <summary>Launches the game (Boot, then MainMenu after the loading screen).</summary>

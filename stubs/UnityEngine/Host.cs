@@ -14,7 +14,8 @@
 //                                         builds that scene now (Awake/OnEnable), as at startup
 //   void Step()                           one frame, see below
 //   void RunFrames(int frames)            frames until done or QuitRequested
-//   void Run(float seconds)               as many frames as fill the seconds at FrameStep
+//   void Run(float seconds)               as many frames as fill the seconds at FrameStep, each after
+//                                         the WWW requests under way had up to a frame's real time
 //   bool QuitRequested                    true once Application.Quit was called
 //   string ResourcesRoot {get; set}       folder read by Resources.Load (default: Assets/Resources found
 //                                         walking up from the current directory, then from the
@@ -36,7 +37,7 @@
 // One frame (Step): apply a pending scene load (destroy the roots not kept by DontDestroyOnLoad,
 // build the scene, OnLevelWasLoaded(index) to every behaviour on an active object), input edge
 // flags, Start (once, before the first Update), FixedUpdate (once per FrameStep of scaled time:
-// once a frame at timeScale 1, never while it is 0), Update, OnTriggerEnter, coroutines,
+// once a frame at timeScale 1, never while it is 0), Update, animation events, OnTriggerEnter, coroutines,
 // the frame's Destroy calls, then Time.time advances by FrameStep * Time.timeScale.
 using System;
 using System.Collections;
@@ -891,6 +892,7 @@ namespace UnityEngine
 				CallAll("FixedUpdate");
 			}
 			CallAll("Update");
+			Animator.Step();
 			Physics.Step();
 			RunCoroutines();
 			ProcessDestroys();
@@ -934,10 +936,17 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs as many frames as fill the seconds of real (unscaled) time.</summary>
+		/// <summary>
+		/// Runs as many frames as fill the seconds of real (unscaled) time; before each, the WWW requests
+		/// under way get up to a frame's real time to finish, as they would in Unity's frames.
+		/// </summary>
 		public static void Run(float seconds)
 		{
-			RunFrames((int)Math.Ceiling(seconds / FrameStep - 1e-4));
+			for (int i = (int)Math.Ceiling(seconds / FrameStep - 1e-4); i > 0 && !QuitRequested; i--)
+			{
+				WWW.WaitAll((int)Math.Ceiling(FrameStep * 1000));
+				Step();
+			}
 		}
 
 		/// <summary>Blocks (up to the timeout) until the WWW requests under way have finished.</summary>

@@ -77,7 +77,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// platform and systemLanguage are set by the host (defaults Android, English); OpenURL is
-	/// recorded in OpenedURLs; Quit sets Host.QuitRequested.
+	/// recorded in OpenedURLs and printed, as a device would open it; Quit sets Host.QuitRequested.
 	/// </summary>
 	public static partial class Application
 	{
@@ -90,6 +90,7 @@ namespace UnityEngine
 		public static void OpenURL(string url)
 		{
 			OpenedURLs.Add(url);
+			Console.WriteLine("OpenURL " + url);
 		}
 
 		public static void Quit()

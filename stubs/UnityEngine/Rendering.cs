@@ -258,9 +258,59 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>
+	/// Plays its one looping clip of clipLength seconds in scaled time times speed; each event that the
+	/// clip passes is sent as a message to the object's behaviours, as Unity's animation events are.
+	/// </summary>
 	public class Animator : Behaviour
 	{
 		public float speed = 1f;
+		public float clipLength;
+		public List<AnimationEvent> events = new List<AnimationEvent>();
+		[NonSerialized] float clipTime;
+
+		internal static void Step()
+		{
+			foreach (GameObject go in Host.objects.ToArray())
+			{
+				foreach (Component c in go.components.ToArray())
+				{
+					Animator animator = c as Animator;
+					if (animator != null && !animator.destroyed && animator.enabled && go.activeInHierarchy && animator.clipLength > 0f)
+					{
+						animator.Advance();
+					}
+				}
+			}
+		}
+
+		void Advance()
+		{
+			float from = clipTime;
+			float to = clipTime + Time.deltaTime * speed;
+			clipTime = to % clipLength;
+			foreach (AnimationEvent e in events)
+			{
+				if ((from < e.time && e.time <= to) || (from < e.time + clipLength && e.time + clipLength <= to))
+				{
+					foreach (Component c in gameObject.components.ToArray())
+					{
+						if (c is MonoBehaviour)
+						{
+							Host.Send((MonoBehaviour)c, e.functionName);
+						}
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>An animation clip's event: the message sent when the clip passes its time.</summary>
+	[Serializable]
+	public class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public struct GradientColorKey

@@ -105,9 +105,12 @@ namespace UnityEngine
 			lock (pending)
 			{
 				tasks = pending.ToArray();
-				pending.Clear();
 			}
 			Task.WaitAll(tasks, timeoutMilliseconds);
+			lock (pending)
+			{
+				pending.RemoveAll(t => t.IsCompleted);
+			}
 		}
 	}
 }
