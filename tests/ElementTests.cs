@@ -37,6 +37,14 @@ public class ElementTests : GameTest
 	}
 
 	[Fact]
+	public void JumpOutOfAnIceSlideLands()
+	{
+		StartLevel("world1_level1", 60, Start, "IceBrick 0 0 1", "IceBrick 0 0 2", "IceBrick 0 0 3", "Brick 0 0 4", "Brick 0 0 5");
+		Type("key up", "wait 0.4", "key space", "wait 2");
+		Near(new Vector3(0, 1, 4), Ball.getPosition());
+	}
+
+	[Fact]
 	public void FallingBrickBreaksAfterTheBallStepsOnIt()
 	{
 		StartLevel("world1_level1", 60, Start, "FallingBrick 0 0 1");

@@ -260,7 +260,7 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour mb in behaviours.ToArray())
 				{
-					if (!mb.destroyed && mb.gameObject.activeInHierarchy)
+					if (!mb.destroyed && !mb.destroying && mb.gameObject.activeInHierarchy)
 					{
 						Send(mb, "OnLevelWasLoaded", index);
 					}
@@ -429,6 +429,10 @@ namespace UnityEngine
 
 		internal static void EnableBehaviour(Behaviour b)
 		{
+			if (b.destroying)
+			{
+				return;
+			}
 			MonoBehaviour mb = b as MonoBehaviour;
 			if (mb != null)
 			{
@@ -502,6 +506,17 @@ namespace UnityEngine
 		internal static bool suppressParentHook;
 
 		// ---- destroying ----
+
+		/// <summary>Destroy was called on the behaviour: OnDisable now, no further messages until it goes at the end of the frame.</summary>
+		internal static void DisableDestroyed(Behaviour b)
+		{
+			bool wasEnabled = b.enabledFlag && !b.destroying && b.gameObject.activeInHierarchy;
+			b.destroying = true;
+			if (wasEnabled)
+			{
+				DisableBehaviour(b);
+			}
+		}
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -899,7 +914,7 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour mb)
 		{
-			return !mb.destroyed && mb.enabledFlag && mb.gameObject.activeInHierarchy;
+			return !mb.destroyed && !mb.destroying && mb.enabledFlag && mb.gameObject.activeInHierarchy;
 		}
 
 		static void EnsureStarted(MonoBehaviour mb)

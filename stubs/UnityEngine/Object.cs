@@ -95,7 +95,7 @@ namespace UnityEngine
 			return (T)Cloner.Instantiate(original, true, position, rotation);
 		}
 
-		/// <summary>Destroys the object at the end of the current frame.</summary>
+		/// <summary>Destroys the object at the end of the current frame; a behaviour is disabled at once and gets no further messages.</summary>
 		public static void Destroy(Object obj)
 		{
 			Destroy(obj, 0f);
@@ -109,6 +109,10 @@ namespace UnityEngine
 				return;
 			}
 			Host.pendingDestroys.Add(new Host.PendingDestroy { target = obj, time = Time.time + t });
+			if (t <= 0f && obj is Behaviour)
+			{
+				Host.DisableDestroyed((Behaviour)obj);
+			}
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -295,6 +295,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		internal bool enabledFlag = true;
+		internal bool destroying;
 
 		/// <summary>Enabling or disabling sends OnEnable / OnDisable when the object is active.</summary>
 		public bool enabled

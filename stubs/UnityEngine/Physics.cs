@@ -209,7 +209,7 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 			{
 				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.destroyed && mb.enabledFlag && go.activeInHierarchy)
+				if (mb != null && !mb.destroyed && !mb.destroying && mb.enabledFlag && go.activeInHierarchy)
 				{
 					Host.Send(mb, message, other);
 				}
