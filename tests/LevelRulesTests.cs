@@ -68,6 +68,15 @@ public class LevelRulesTests : GameTest
 	}
 
 	[Fact]
+	public void ARussianMachineGetsTheRussianTexts()
+	{
+		Host.Language = "ru_RU.UTF-8";
+		StartLevel("world1_level1", 2, Start);
+		Type("wait 1");
+		Assert.Contains("PopupLevelFailed/TextFailType: \"Время вышло\"", Player.screen());
+	}
+
+	[Fact]
 	public void TheTimerStopsWhenTheLevelEnds()
 	{
 		StartLevel("world1_level1", 6, Start, "Key 0 1 1", "Exit 0 1 2", "Brick 0 0 1");

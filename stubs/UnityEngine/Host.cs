@@ -20,6 +20,8 @@
 //                                         walking up from the current directory, then from the
 //                                         application's base directory)
 //   string PlayerPrefsPath {get; set}     PlayerPrefs JSON file (default $HOME/.unity-standin-playerprefs.json)
+//   string Language {get; set}            the machine's language, which Application.systemLanguage follows
+//                                         (default: LC_ALL, LC_MESSAGES or LANG, read once, e.g. ru_RU.UTF-8)
 //   GameObject[] LoadSceneObjects(string jsonPath)  builds a scene file's objects into the current
 //                                         scene (Awake/OnEnable), returns its root objects
 //   GameObject[] AllObjects(), RootObjects()        live objects of the loaded scenes (creation order)
@@ -75,6 +77,9 @@ namespace UnityEngine
 
 		static string resourcesRoot;
 		static string playerPrefsPath;
+		static readonly string machineLanguage = ReadMachineLanguage();
+
+		public static string Language { get; set; } = machineLanguage;
 
 		public static string ResourcesRoot
 		{
@@ -120,6 +125,19 @@ namespace UnityEngine
 		public static bool QuitRequested
 		{
 			get { return Application.quitRequested; }
+		}
+
+		static string ReadMachineLanguage()
+		{
+			foreach (string name in new[] { "LC_ALL", "LC_MESSAGES", "LANG" })
+			{
+				string value = Environment.GetEnvironmentVariable(name);
+				if (!string.IsNullOrEmpty(value))
+				{
+					return value;
+				}
+			}
+			return "";
 		}
 
 		static string FindResourcesRoot(string start)
@@ -992,6 +1010,7 @@ namespace UnityEngine
 			pendingAsync = null;
 			Exceptions.Clear();
 			fixedTime = 0;
+			Language = machineLanguage;
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();

@@ -76,15 +76,30 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// platform and systemLanguage are set by the host (defaults Android, English); OpenURL is
+	/// platform and systemLanguage are set by the host (defaults Android, and Russian where the
+	/// machine's language, Host.Language, is Russian, English otherwise); OpenURL is
 	/// recorded in OpenedURLs; Quit sets Host.QuitRequested.
 	/// </summary>
 	public static partial class Application
 	{
 		internal static bool quitRequested;
+		static SystemLanguage? languageSet;
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				if (languageSet.HasValue)
+				{
+					return languageSet.Value;
+				}
+				return Host.Language.Split('_', '.', '-', '@')[0] == "ru" ? SystemLanguage.Russian : SystemLanguage.English;
+			}
+			set { languageSet = value; }
+		}
+
 		public static readonly List<string> OpenedURLs = new List<string>();
 
 		public static void OpenURL(string url)
@@ -101,7 +116,7 @@ namespace UnityEngine
 		{
 			quitRequested = false;
 			platform = RuntimePlatform.Android;
-			systemLanguage = SystemLanguage.English;
+			languageSet = null;
 			OpenedURLs.Clear();
 		}
 	}
