@@ -16,7 +16,7 @@
 //   void RunFrames(int frames)            frames until done or QuitRequested
 //   void Run(float seconds)               as many frames as fill the seconds at FrameStep
 //   bool QuitRequested                    true once Application.Quit was called
-//   string ResourcesRoot {get; set}       folder read by Resources.Load (default: Assets/Resources found
+//   string ResourcesRoot {get}            folder read by Resources.Load (Assets/Resources found
 //                                         walking up from the current directory, then from the
 //                                         application's base directory)
 //   string PlayerPrefsPath {get; set}     PlayerPrefs JSON file (default $HOME/.unity-standin-playerprefs.json)
@@ -24,16 +24,16 @@
 //                                         (default: LC_ALL, LC_MESSAGES or LANG, read once, e.g. ru_RU.UTF-8)
 //   GameObject[] LoadSceneObjects(string jsonPath)  builds a scene file's objects into the current
 //                                         scene (Awake/OnEnable), returns its root objects
-//   GameObject[] AllObjects(), RootObjects()        live objects of the loaded scenes (creation order)
+//   GameObject[] RootObjects()            live root objects of the loaded scenes (creation order)
 //   void SetScreenSize(int width, int height)       Screen.width / height (default 1920 x 1080)
 //   void WaitForRequests(int timeoutMilliseconds = 10000)  blocks until the WWW requests under way end
 //   List<Exception> Exceptions, bool RethrowExceptions     exceptions thrown by game code in messages
 //                                         and coroutines are printed and kept (Unity logs them and goes
 //                                         on); with RethrowExceptions they propagate out of Step
 //   const float FrameStep = 1/60 s        the time of one frame at Time.timeScale 1
-// Elsewhere, for the host: Input.SetKey / SetMouse / SetMousePosition / SetTouch / EndTouch (Input.cs);
+// Elsewhere, for the host: Input.SetKey / SetMouse / SetTouch / EndTouch (Input.cs);
 // Application.platform, Application.systemLanguage (settable), Application.OpenedURLs;
-// Handheld.vibrateCount; AudioSource.played; WWW.requests.
+// Handheld.vibrateCount; AudioSource.played.
 //
 // One frame (Step): apply a pending scene load (destroy the roots not kept by DontDestroyOnLoad,
 // build the scene, OnLevelWasLoaded(index) to every behaviour on an active object), input edge
@@ -92,11 +92,6 @@ namespace UnityEngine
 						?? Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources");
 				}
 				return resourcesRoot;
-			}
-			set
-			{
-				resourcesRoot = value;
-				Resources.ClearCache();
 			}
 		}
 
@@ -315,11 +310,6 @@ namespace UnityEngine
 		{
 			public Object target;
 			public float time;
-		}
-
-		public static GameObject[] AllObjects()
-		{
-			return objects.FindAll(go => !go.destroyed).ToArray();
 		}
 
 		public static GameObject[] RootObjects()
@@ -1022,10 +1012,6 @@ namespace UnityEngine
 			EventSystems.EventSystem.ResetAll();
 			Resources.ClearCache();
 			PlayerPrefs.Unload();
-			lock (WWW.requests)
-			{
-				WWW.requests.Clear();
-			}
 		}
 	}
 }

@@ -1,7 +1,7 @@
 // Part of the stand-in for the Unity engine: keyboard, mouse and touch input, set by the host.
 //
 // The host (player or test) calls Input.SetKey(KeyCode or name, down), Input.SetMouse(position, down),
-// Input.SetMousePosition(position), Input.SetTouch(fingerId, position) (press or move) and
+// Input.SetTouch(fingerId, position) (press or move) and
 // Input.EndTouch(fingerId). Changes take effect at the start of the next frame: GetKeyDown /
 // GetKeyUp / GetMouseButtonDown / Up are true for exactly that frame, and touches report Began,
 // Moved / Stationary, then Ended. Touch 0 also drives mouse button 0 and the mouse position, as
@@ -14,36 +14,14 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Clear = 12,
 		Return = 13,
-		Pause = 19,
 		Escape = 27,
 		Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Delete = 127,
-		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9,
-		KeypadEnter = 271,
 		UpArrow = 273,
 		DownArrow = 274,
 		RightArrow = 275,
 		LeftArrow = 276,
-		Insert = 277,
-		Home = 278,
-		End = 279,
-		PageUp = 280,
-		PageDown = 281,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303,
-		LeftShift = 304,
-		RightControl = 305,
-		LeftControl = 306,
-		RightAlt = 307,
-		LeftAlt = 308,
-		Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Mouse0 = 323
 	}
 
 	public enum TouchPhase
@@ -59,7 +37,6 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -85,7 +62,12 @@ namespace UnityEngine
 		static Vector3 pendingMousePosition;
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled { get; set; } = true;
+
+		/// <summary>The game only sets it: the touches are those the host gives either way.</summary>
+		public static bool multiTouchEnabled
+		{
+			set { }
+		}
 
 		// ---- host side ----
 
@@ -94,7 +76,7 @@ namespace UnityEngine
 			keyEvents.Add(new KeyValuePair<KeyCode, bool>(key, down));
 		}
 
-		/// <summary>A key by Unity's name ("escape", "space", "up", "a"...) or by KeyCode name ("UpArrow").</summary>
+		/// <summary>A key by Unity's name ("escape", "space", "up"...) or by KeyCode name ("UpArrow").</summary>
 		public static void SetKey(string name, bool down)
 		{
 			SetKey(KeyFromName(name), down);
@@ -105,11 +87,6 @@ namespace UnityEngine
 		{
 			pendingMousePosition = position;
 			SetKey(KeyCode.Mouse0, down);
-		}
-
-		public static void SetMousePosition(Vector3 position)
-		{
-			pendingMousePosition = position;
 		}
 
 		/// <summary>Presses the finger at the position, or moves it there when it is already down.</summary>
@@ -175,7 +152,6 @@ namespace UnityEngine
 				{
 					s.phase = TouchPhase.Began;
 					s.began = false;
-					delta = new Vector2(0f, 0f);
 				}
 				else if (s.ended)
 				{
@@ -190,7 +166,6 @@ namespace UnityEngine
 				Touch touch = new Touch();
 				touch.fingerId = s.fingerId;
 				touch.position = s.position;
-				touch.deltaPosition = delta;
 				touch.phase = s.phase;
 				list.Add(touch);
 			}
@@ -207,21 +182,12 @@ namespace UnityEngine
 			frameTouches = new Touch[0];
 			mousePosition = Vector3.zero;
 			pendingMousePosition = Vector3.zero;
-			multiTouchEnabled = true;
 		}
 
 		static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>
 		{
-			{ "backspace", KeyCode.Backspace }, { "tab", KeyCode.Tab }, { "clear", KeyCode.Clear },
-			{ "return", KeyCode.Return }, { "pause", KeyCode.Pause }, { "escape", KeyCode.Escape },
-			{ "space", KeyCode.Space }, { "delete", KeyCode.Delete }, { "enter", KeyCode.KeypadEnter },
-			{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "right", KeyCode.RightArrow },
-			{ "left", KeyCode.LeftArrow }, { "insert", KeyCode.Insert }, { "home", KeyCode.Home },
-			{ "end", KeyCode.End }, { "page up", KeyCode.PageUp }, { "page down", KeyCode.PageDown },
-			{ "right shift", KeyCode.RightShift }, { "left shift", KeyCode.LeftShift },
-			{ "right ctrl", KeyCode.RightControl }, { "left ctrl", KeyCode.LeftControl },
-			{ "right alt", KeyCode.RightAlt }, { "left alt", KeyCode.LeftAlt }, { "menu", KeyCode.Menu },
-			{ "mouse 0", KeyCode.Mouse0 }, { "mouse 1", KeyCode.Mouse1 }, { "mouse 2", KeyCode.Mouse2 }
+			{ "return", KeyCode.Return }, { "escape", KeyCode.Escape }, { "space", KeyCode.Space },
+			{ "up", KeyCode.UpArrow }, { "right", KeyCode.RightArrow }, { "left", KeyCode.LeftArrow }
 		};
 
 		internal static KeyCode KeyFromName(string name)
@@ -231,18 +197,6 @@ namespace UnityEngine
 			if (names.TryGetValue(n, out key))
 			{
 				return key;
-			}
-			if (n.Length == 1 && n[0] >= 'a' && n[0] <= 'z')
-			{
-				return (KeyCode)n[0];
-			}
-			if (n.Length == 1 && n[0] >= '0' && n[0] <= '9')
-			{
-				return KeyCode.Alpha0 + (n[0] - '0');
-			}
-			if (n.Length >= 2 && n[0] == 'f' && int.TryParse(n.Substring(1), out int f) && f >= 1 && f <= 12)
-			{
-				return KeyCode.F1 + (f - 1);
 			}
 			if (Enum.TryParse(name.Trim(), true, out key) && !int.TryParse(name.Trim(), out int ignored))
 			{
@@ -268,24 +222,9 @@ namespace UnityEngine
 			return upNow.Contains(key);
 		}
 
-		public static bool GetKey(string name)
-		{
-			return GetKey(KeyFromName(name));
-		}
-
 		public static bool GetKeyDown(string name)
 		{
 			return GetKeyDown(KeyFromName(name));
-		}
-
-		public static bool GetKeyUp(string name)
-		{
-			return GetKeyUp(KeyFromName(name));
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return GetKey(KeyCode.Mouse0 + button);
 		}
 
 		public static bool GetMouseButtonDown(int button)
@@ -306,11 +245,6 @@ namespace UnityEngine
 		public static Touch[] touches
 		{
 			get { return (Touch[])frameTouches.Clone(); }
-		}
-
-		public static Touch GetTouch(int index)
-		{
-			return frameTouches[index];
 		}
 	}
 }

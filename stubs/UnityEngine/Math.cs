@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.dll): the value types of its math (vectors, quaternions,
 // Mathf, colours, rectangles, rays, Random), written from what the game's scripts call and behaving as
-// Unity's do: approximate == on vectors and quaternions, Euler angles applied z, then x, then y,
+// Unity's do: approximate == on vectors, Euler angles applied z, then x, then y,
 // Mathf.Round rounding half to even.
 using System;
 using System.Globalization;
@@ -34,47 +34,9 @@ namespace UnityEngine
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 
-		public static Vector2 operator +(Vector2 a, Vector2 b)
-		{
-			return new Vector2(a.x + b.x, a.y + b.y);
-		}
-
 		public static Vector2 operator -(Vector2 a, Vector2 b)
 		{
 			return new Vector2(a.x - b.x, a.y - b.y);
-		}
-
-		public static Vector2 operator -(Vector2 a)
-		{
-			return new Vector2(-a.x, -a.y);
-		}
-
-		public static Vector2 operator *(Vector2 a, float d)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator *(float d, Vector2 a)
-		{
-			return new Vector2(a.x * d, a.y * d);
-		}
-
-		public static Vector2 operator /(Vector2 a, float d)
-		{
-			return new Vector2(a.x / d, a.y / d);
-		}
-
-		/// <summary>Approximate, as in Unity: the squared distance is below 1e-10 (within about 1e-5).</summary>
-		public static bool operator ==(Vector2 lhs, Vector2 rhs)
-		{
-			float dx = lhs.x - rhs.x;
-			float dy = lhs.y - rhs.y;
-			return dx * dx + dy * dy < 9.99999944E-11f;
-		}
-
-		public static bool operator !=(Vector2 lhs, Vector2 rhs)
-		{
-			return !(lhs == rhs);
 		}
 
 		public static implicit operator Vector2(Vector3 v)
@@ -87,7 +49,7 @@ namespace UnityEngine
 			return new Vector3(v.x, v.y, 0f);
 		}
 
-		/// <summary>Exact, as in Unity (only == is approximate).</summary>
+		/// <summary>Exact, as in Unity.</summary>
 		public override bool Equals(object other)
 		{
 			if (!(other is Vector2))
@@ -170,11 +132,6 @@ namespace UnityEngine
 		public static float Dot(Vector3 lhs, Vector3 rhs)
 		{
 			return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
-		}
-
-		public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
-		{
-			return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
 		}
 
 		/// <summary>Component-wise product.</summary>
@@ -312,31 +269,6 @@ namespace UnityEngine
 			return new Quaternion((float)(axis.x * s), (float)(axis.y * s), (float)(axis.z * s), (float)Math.Cos(half));
 		}
 
-		/// <summary>
-		/// Rotation whose forward is along forward and whose up lies in the plane of forward and upwards.
-		/// When upwards is parallel to forward, the shortest rotation from Vector3.forward; identity for a
-		/// zero forward (as in Unity).
-		/// </summary>
-		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-		{
-			Quaternion q;
-			if (TryLookRotation(forward, upwards, out q))
-			{
-				return q;
-			}
-			float mag = forward.magnitude;
-			if (mag > 1E-05f)
-			{
-				return FromToRotation(Vector3.forward, forward / mag);
-			}
-			return identity;
-		}
-
-		public static Quaternion LookRotation(Vector3 forward)
-		{
-			return LookRotation(forward, Vector3.up);
-		}
-
 		internal static bool TryLookRotation(Vector3 forward, Vector3 upwards, out Quaternion result)
 		{
 			result = identity;
@@ -419,11 +351,6 @@ namespace UnityEngine
 			return new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
 		}
 
-		public static float Dot(Quaternion a, Quaternion b)
-		{
-			return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-		}
-
 		/// <summary>This quaternion scaled to length 1; identity when its length is almost zero.</summary>
 		public Quaternion normalized
 		{
@@ -439,13 +366,11 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Euler angles in degrees (applied z, then x, then y), each in [0, 360) as Unity gives them;
-		/// the setter is Quaternion.Euler.
+		/// Euler angles in degrees (applied z, then x, then y), each in [0, 360) as Unity gives them.
 		/// </summary>
 		public Vector3 eulerAngles
 		{
 			get { return ToEuler(this); }
-			set { this = Euler(value.x, value.y, value.z); }
 		}
 
 		private static Vector3 ToEuler(Quaternion q)
@@ -580,18 +505,7 @@ namespace UnityEngine
 				(float)((xz - wy) * px + (yz + wx) * py + (1.0 - (xx + yy)) * pz));
 		}
 
-		/// <summary>Approximate, as in Unity: the dot product is above 1 - 1e-6.</summary>
-		public static bool operator ==(Quaternion lhs, Quaternion rhs)
-		{
-			return Dot(lhs, rhs) > 0.999999f;
-		}
-
-		public static bool operator !=(Quaternion lhs, Quaternion rhs)
-		{
-			return !(lhs == rhs);
-		}
-
-		/// <summary>Exact, as in Unity (only == is approximate).</summary>
+		/// <summary>Exact, as in Unity.</summary>
 		public override bool Equals(object other)
 		{
 			if (!(other is Quaternion))
@@ -616,8 +530,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = 3.14159274f;
-		public const float Deg2Rad = 0.0174532924f;
-		public const float Rad2Deg = 57.29578f;
 
 		public static float Abs(float f)
 		{
@@ -677,14 +589,6 @@ namespace UnityEngine
 			this.g = g;
 			this.b = b;
 			this.a = a;
-		}
-
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
@@ -760,13 +664,11 @@ namespace UnityEngine
 		public Vector3 origin
 		{
 			get { return m_Origin; }
-			set { m_Origin = value; }
 		}
 
 		public Vector3 direction
 		{
 			get { return m_Direction; }
-			set { m_Direction = value.normalized; }
 		}
 
 		public override string ToString()

@@ -68,11 +68,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-		Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian,
-		Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-		Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-		ChineseTraditional, Unknown, Hungarian = Hugarian
+		English = 10, Russian = 30
 	}
 
 	/// <summary>
@@ -124,7 +120,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	/// <summary>Screen size is 1920 x 1080 unless the host sets it (Host.SetScreenSize).</summary>
@@ -132,13 +127,17 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 1920;
 		public static int height { get; internal set; } = 1080;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
+		/// <summary>The game only sets it: this machine does not sleep.</summary>
+		public static int sleepTimeout
+		{
+			set { }
+		}
 
 		internal static void Reset()
 		{
 			width = 1920;
 			height = 1080;
-			sleepTimeout = SleepTimeout.SystemSetting;
 		}
 	}
 
@@ -148,11 +147,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message == null ? "Null" : message.ToString());
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + (message == null ? "Null" : message.ToString()));
 		}
 
 		public static void LogError(object message)
@@ -225,11 +219,11 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+		MiddleLeft = 3, MiddleCenter = 4
 	}
 
 	public enum TextAlignment
 	{
-		Left, Center, Right
+		Left, Center
 	}
 }

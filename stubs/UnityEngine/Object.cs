@@ -80,11 +80,6 @@ namespace UnityEngine
 			return Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
 		}
 
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, true, position, rotation);
-		}
-
 		public static T Instantiate<T>(T original) where T : Object
 		{
 			return (T)Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);

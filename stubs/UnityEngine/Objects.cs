@@ -49,11 +49,6 @@ namespace UnityEngine
 			set { tagName = value ?? "Untagged"; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
 		public bool activeSelf
 		{
 			get { return activeSelfFlag; }
@@ -262,22 +257,11 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return gameObject.CompareTag(tag);
 		}
 
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -378,11 +362,6 @@ namespace UnityEngine
 					c.Stop();
 				}
 			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			Host.StopCoroutines(this);
 		}
 	}
 

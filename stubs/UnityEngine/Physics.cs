@@ -96,12 +96,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
-
-		public Transform transform
-		{
-			get { return collider != null ? collider.transform : null; }
-		}
 	}
 
 	public static class Physics
@@ -269,7 +263,6 @@ namespace UnityEngine
 					best = t;
 					found = true;
 					hitInfo.collider = col;
-					hitInfo.distance = t;
 					hitInfo.point = new Vector3(o.x + d.x * t, o.y + d.y * t, o.z + d.z * t);
 				}
 			}

@@ -12,23 +12,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float nearClipPlane = 0.3f;
-		public float depth;
-
-		/// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
-		public static Camera main
-		{
-			get
-			{
-				foreach (Camera c in Object.FindObjectsOfType<Camera>())
-				{
-					if (c.enabled && c.CompareTag("MainCamera"))
-					{
-						return c;
-					}
-				}
-				return null;
-			}
-		}
 
 		float aspect
 		{
@@ -150,22 +133,9 @@ namespace UnityEngine
 		{
 		}
 
-		/// <summary>The "_Color" property.</summary>
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
-		}
-
 		public void SetColor(string name, Color value)
 		{
 			colors[name] = value;
-		}
-
-		public Color GetColor(string name)
-		{
-			Color c;
-			return colors.TryGetValue(name, out c) ? c : new Color(1f, 1f, 1f, 1f);
 		}
 
 		internal override Object CloneAsset()
@@ -251,11 +221,6 @@ namespace UnityEngine
 		{
 			return isPlaying && playing == name;
 		}
-
-		public void Stop()
-		{
-			playing = null;
-		}
 	}
 
 	public class Animator : Behaviour
@@ -303,24 +268,11 @@ namespace UnityEngine
 
 		public struct MinMaxGradient
 		{
-			public Color color;
 			public Gradient gradient;
-
-			public MinMaxGradient(Color color)
-			{
-				this.color = color;
-				gradient = null;
-			}
 
 			public MinMaxGradient(Gradient gradient)
 			{
-				color = new Color(1f, 1f, 1f, 1f);
 				this.gradient = gradient;
-			}
-
-			public static implicit operator MinMaxGradient(Color color)
-			{
-				return new MinMaxGradient(color);
 			}
 
 			public static implicit operator MinMaxGradient(Gradient gradient)
@@ -329,7 +281,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal MinMaxGradient startColorValue = new MinMaxGradient(new Color(1f, 1f, 1f, 1f));
+		internal MinMaxGradient startColorValue;
 
 		public MainModule main
 		{

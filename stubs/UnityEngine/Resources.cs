@@ -1,8 +1,7 @@
 // Part of the stand-in for the Unity engine: Resources.Load reads <Host.ResourcesRoot>/<path>.<ext>.
 // The extension gives the asset: .json a prefab (a GameObject template outside the scenes, see
-// Prefabs.cs), .mat a Material, .png/.jpg/.jpeg/.psd/.tga a Texture2D (a Sprite when a Sprite is
-// asked for), .wav/.mp3/.ogg an AudioClip, .ttf/.otf a Font, .anim an AnimationClip, .txt/.xml/
-// .bytes/.csv a TextAsset holding the file's text and bytes. Apart from prefabs and text assets the
+// Prefabs.cs), .mat a Material, .png a Texture2D (a Sprite when a Sprite is asked for), .wav an
+// AudioClip, .xml a TextAsset holding the file's text. Apart from prefabs and text assets the
 // files are blank placeholders: the asset carries only the file's name. A missing file gives null. Paths match files and folders ignoring case; loaded assets are cached per path.
 using System;
 using System.Collections.Generic;
@@ -13,7 +12,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public static class Resources
@@ -22,8 +20,7 @@ namespace UnityEngine
 
 		static readonly string[] extensions =
 		{
-			".json", ".mat", ".png", ".jpg", ".jpeg", ".psd", ".tga", ".wav", ".mp3", ".ogg", ".ttf", ".otf", ".anim", ".txt",
-			".xml", ".bytes", ".csv"
+			".json", ".mat", ".png", ".wav", ".xml"
 		};
 
 		internal static void ClearCache()
@@ -34,11 +31,6 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			return Load(path, typeof(Object));
-		}
-
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path, typeof(T)) as T;
 		}
 
 		/// <summary>The asset at the path of a type assignable to systemTypeInstance, or null.</summary>
@@ -77,24 +69,10 @@ namespace UnityEngine
 				case ".mat":
 					return typeof(Material);
 				case ".png":
-				case ".jpg":
-				case ".jpeg":
-				case ".psd":
-				case ".tga":
 					return typeof(Texture2D);
 				case ".wav":
-				case ".mp3":
-				case ".ogg":
 					return typeof(AudioClip);
-				case ".ttf":
-				case ".otf":
-					return typeof(Font);
-				case ".anim":
-					return typeof(AnimationClip);
-				case ".txt":
 				case ".xml":
-				case ".bytes":
-				case ".csv":
 					return typeof(TextAsset);
 			}
 			return null;
@@ -119,7 +97,6 @@ namespace UnityEngine
 			else if (kind == typeof(TextAsset))
 			{
 				TextAsset text = new TextAsset();
-				text.bytes = File.ReadAllBytes(file);
 				text.text = File.ReadAllText(file);
 				asset = text;
 			}

@@ -14,11 +14,6 @@ namespace UnityEngine
 
 	public static partial class Application
 	{
-		public static int loadedLevel
-		{
-			get { return Host.activeSceneIndex; }
-		}
-
 		public static string loadedLevelName
 		{
 			get { return Host.activeSceneName; }
@@ -29,19 +24,9 @@ namespace UnityEngine
 			SceneManagement.SceneManager.LoadScene(name);
 		}
 
-		public static void LoadLevel(int index)
-		{
-			SceneManagement.SceneManager.LoadScene(index);
-		}
-
 		public static bool CanStreamedLevelBeLoaded(string levelName)
 		{
 			return Host.SceneIndex(levelName) >= 0;
-		}
-
-		public static bool CanStreamedLevelBeLoaded(int levelIndex)
-		{
-			return levelIndex >= 0 && levelIndex < Host.scenes.Count;
 		}
 	}
 }
@@ -51,7 +36,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public int buildIndex { get; internal set; }
 	}
 
 	public static class SceneManager
@@ -60,7 +44,6 @@ namespace UnityEngine.SceneManagement
 		{
 			Scene s = new Scene();
 			s.name = Host.activeSceneName;
-			s.buildIndex = Host.activeSceneIndex;
 			return s;
 		}
 
@@ -77,11 +60,6 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			return LoadSceneAsync(Host.SceneIndex(sceneName), sceneName);
-		}
-
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-		{
-			return LoadSceneAsync(sceneBuildIndex, "#" + sceneBuildIndex);
 		}
 
 		static void LoadScene(int index, string label)

@@ -330,18 +330,6 @@ namespace UnityEngine
 			return Vector3.Scale(p, InverseSafe(m_LocalScale));
 		}
 
-		/// <summary>A local direction in world space (rotation only).</summary>
-		public Vector3 TransformDirection(Vector3 direction)
-		{
-			return rotation * direction;
-		}
-
-		/// <summary>A world direction in local space (rotation only).</summary>
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
 		private static Vector3 InverseSafe(Vector3 v)
 		{
 			return new Vector3(InverseSafe(v.x), InverseSafe(v.y), InverseSafe(v.z));

@@ -13,8 +13,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-		/// <summary>Every URL requested, in order (for tests).</summary>
-		public static readonly List<string> requests = new List<string>();
 		internal static readonly List<Task> pending = new List<Task>();
 
 		readonly string address;
@@ -25,10 +23,6 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			address = url;
-			lock (requests)
-			{
-				requests.Add(url);
-			}
 			Task task = Fetch();
 			lock (pending)
 			{
