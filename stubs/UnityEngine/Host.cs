@@ -17,22 +17,24 @@
 //   void Run(float seconds)               as many frames as fill the seconds at FrameStep, each after
 //                                         the WWW requests under way had up to a frame's real time
 //   bool QuitRequested                    true once Application.Quit was called
-//   string ResourcesRoot {get; set}       folder read by Resources.Load (default: Assets/Resources found
+//   string ResourcesRoot {get}            folder read by Resources.Load (Assets/Resources found
 //                                         walking up from the current directory, then from the
 //                                         application's base directory)
 //   string PlayerPrefsPath {get; set}     PlayerPrefs JSON file (default $HOME/.unity-standin-playerprefs.json)
+//   string Language {get; set}            the machine's language, which Application.systemLanguage follows
+//                                         (default: LC_ALL, LC_MESSAGES or LANG, read once, e.g. ru_RU.UTF-8)
 //   GameObject[] LoadSceneObjects(string jsonPath)  builds a scene file's objects into the current
 //                                         scene (Awake/OnEnable), returns its root objects
-//   GameObject[] AllObjects(), RootObjects()        live objects of the loaded scenes (creation order)
+//   GameObject[] RootObjects()            live root objects of the loaded scenes (creation order)
 //   void SetScreenSize(int width, int height)       Screen.width / height (default 1920 x 1080)
 //   void WaitForRequests(int timeoutMilliseconds = 10000)  blocks until the WWW requests under way end
 //   List<Exception> Exceptions, bool RethrowExceptions     exceptions thrown by game code in messages
 //                                         and coroutines are printed and kept (Unity logs them and goes
 //                                         on); with RethrowExceptions they propagate out of Step
 //   const float FrameStep = 1/60 s        the time of one frame at Time.timeScale 1
-// Elsewhere, for the host: Input.SetKey / SetMouse / SetMousePosition / SetTouch / EndTouch (Input.cs);
+// Elsewhere, for the host: Input.SetKey / SetMouse / SetTouch / EndTouch (Input.cs);
 // Application.platform, Application.systemLanguage (settable), Application.OpenedURLs;
-// Handheld.vibrateCount; AudioSource.played; WWW.requests.
+// Handheld.vibrateCount; AudioSource.played.
 //
 // One frame (Step): apply a pending scene load (destroy the roots not kept by DontDestroyOnLoad,
 // build the scene, OnLevelWasLoaded(index) to every behaviour on an active object), input edge
@@ -76,6 +78,9 @@ namespace UnityEngine
 
 		static string resourcesRoot;
 		static string playerPrefsPath;
+		static readonly string machineLanguage = ReadMachineLanguage();
+
+		public static string Language { get; set; } = machineLanguage;
 
 		public static string ResourcesRoot
 		{
@@ -88,11 +93,6 @@ namespace UnityEngine
 						?? Path.Combine(Directory.GetCurrentDirectory(), "Assets", "Resources");
 				}
 				return resourcesRoot;
-			}
-			set
-			{
-				resourcesRoot = value;
-				Resources.ClearCache();
 			}
 		}
 
@@ -121,6 +121,19 @@ namespace UnityEngine
 		public static bool QuitRequested
 		{
 			get { return Application.quitRequested; }
+		}
+
+		static string ReadMachineLanguage()
+		{
+			foreach (string name in new[] { "LC_ALL", "LC_MESSAGES", "LANG" })
+			{
+				string value = Environment.GetEnvironmentVariable(name);
+				if (!string.IsNullOrEmpty(value))
+				{
+					return value;
+				}
+			}
+			return "";
 		}
 
 		static string FindResourcesRoot(string start)
@@ -261,7 +274,7 @@ namespace UnityEngine
 			{
 				foreach (MonoBehaviour mb in behaviours.ToArray())
 				{
-					if (!mb.destroyed && mb.gameObject.activeInHierarchy)
+					if (!mb.destroyed && !mb.destroying && mb.gameObject.activeInHierarchy)
 					{
 						Send(mb, "OnLevelWasLoaded", index);
 					}
@@ -298,11 +311,6 @@ namespace UnityEngine
 		{
 			public Object target;
 			public float time;
-		}
-
-		public static GameObject[] AllObjects()
-		{
-			return objects.FindAll(go => !go.destroyed).ToArray();
 		}
 
 		public static GameObject[] RootObjects()
@@ -430,6 +438,10 @@ namespace UnityEngine
 
 		internal static void EnableBehaviour(Behaviour b)
 		{
+			if (b.destroying)
+			{
+				return;
+			}
 			MonoBehaviour mb = b as MonoBehaviour;
 			if (mb != null)
 			{
@@ -503,6 +515,17 @@ namespace UnityEngine
 		internal static bool suppressParentHook;
 
 		// ---- destroying ----
+
+		/// <summary>Destroy was called on the behaviour: OnDisable now, no further messages until it goes at the end of the frame.</summary>
+		internal static void DisableDestroyed(Behaviour b)
+		{
+			bool wasEnabled = b.enabledFlag && !b.destroying && b.gameObject.activeInHierarchy;
+			b.destroying = true;
+			if (wasEnabled)
+			{
+				DisableBehaviour(b);
+			}
+		}
 
 		internal static void DestroyNow(Object obj)
 		{
@@ -901,7 +924,7 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour mb)
 		{
-			return !mb.destroyed && mb.enabledFlag && mb.gameObject.activeInHierarchy;
+			return !mb.destroyed && !mb.destroying && mb.enabledFlag && mb.gameObject.activeInHierarchy;
 		}
 
 		static void EnsureStarted(MonoBehaviour mb)
@@ -986,6 +1009,7 @@ namespace UnityEngine
 			pendingAsync = null;
 			Exceptions.Clear();
 			fixedTime = 0;
+			Language = machineLanguage;
 			Time.Reset();
 			Input.Reset();
 			Application.Reset();
@@ -997,10 +1021,6 @@ namespace UnityEngine
 			EventSystems.EventSystem.ResetAll();
 			Resources.ClearCache();
 			PlayerPrefs.Unload();
-			lock (WWW.requests)
-			{
-				WWW.requests.Clear();
-			}
 		}
 	}
 }

@@ -68,23 +68,34 @@ namespace UnityEngine
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-		Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hugarian, Icelandic, Indonesian, Italian,
-		Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
-		Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
-		ChineseTraditional, Unknown, Hungarian = Hugarian
+		English = 10, Russian = 30
 	}
 
 	/// <summary>
-	/// platform and systemLanguage are set by the host (defaults Android, English); OpenURL is
+	/// platform and systemLanguage are set by the host (defaults Android, and Russian where the
+	/// machine's language, Host.Language, is Russian, English otherwise); OpenURL is
 	/// recorded in OpenedURLs and printed, as a device would open it; Quit sets Host.QuitRequested.
 	/// </summary>
 	public static partial class Application
 	{
 		internal static bool quitRequested;
+		static SystemLanguage? languageSet;
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				if (languageSet.HasValue)
+				{
+					return languageSet.Value;
+				}
+				return Host.Language.Split('_', '.', '-', '@')[0] == "ru" ? SystemLanguage.Russian : SystemLanguage.English;
+			}
+			set { languageSet = value; }
+		}
+
 		public static readonly List<string> OpenedURLs = new List<string>();
 
 		public static void OpenURL(string url)
@@ -102,7 +113,7 @@ namespace UnityEngine
 		{
 			quitRequested = false;
 			platform = RuntimePlatform.Android;
-			systemLanguage = SystemLanguage.English;
+			languageSet = null;
 			OpenedURLs.Clear();
 		}
 	}
@@ -110,7 +121,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	/// <summary>Screen size is 1920 x 1080 unless the host sets it (Host.SetScreenSize).</summary>
@@ -118,13 +128,17 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 1920;
 		public static int height { get; internal set; } = 1080;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
+		/// <summary>The game only sets it: this machine does not sleep.</summary>
+		public static int sleepTimeout
+		{
+			set { }
+		}
 
 		internal static void Reset()
 		{
 			width = 1920;
 			height = 1080;
-			sleepTimeout = SleepTimeout.SystemSetting;
 		}
 	}
 
@@ -134,11 +148,6 @@ namespace UnityEngine
 		public static void Log(object message)
 		{
 			Console.WriteLine(message == null ? "Null" : message.ToString());
-		}
-
-		public static void LogWarning(object message)
-		{
-			Console.WriteLine("Warning: " + (message == null ? "Null" : message.ToString()));
 		}
 
 		public static void LogError(object message)
@@ -211,11 +220,11 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+		MiddleLeft = 3, MiddleCenter = 4
 	}
 
 	public enum TextAlignment
 	{
-		Left, Center, Right
+		Left, Center
 	}
 }

@@ -49,11 +49,6 @@ namespace UnityEngine
 			set { tagName = value ?? "Untagged"; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
 		public bool activeSelf
 		{
 			get { return activeSelfFlag; }
@@ -262,22 +257,11 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return gameObject.CompareTag(tag);
 		}
 
 		public T GetComponent<T>()
 		{
 			return gameObject.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -295,6 +279,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		internal bool enabledFlag = true;
+		internal bool destroying;
 
 		/// <summary>Enabling or disabling sends OnEnable / OnDisable when the object is active.</summary>
 		public bool enabled
@@ -377,11 +362,6 @@ namespace UnityEngine
 					c.Stop();
 				}
 			}
-		}
-
-		public void StopAllCoroutines()
-		{
-			Host.StopCoroutines(this);
 		}
 	}
 
