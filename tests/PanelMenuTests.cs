@@ -358,7 +358,7 @@ public class PanelMenuTests : PanelTest
 	[Fact]
 	public void ARussianSystemGetsTheRussianLogoAndStrings()
 	{
-		Application.systemLanguage = SystemLanguage.Russian;
+		Host.Language = "ru_RU.UTF-8";
 		Boot();
 		Assert.Equal("LogoRU", SpriteOf(Menu + "Logo"));
 		Object.FindObjectOfType<MainMenu>().OnWorldButton(1);

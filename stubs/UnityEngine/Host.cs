@@ -33,7 +33,7 @@
 //                                         on); with RethrowExceptions they propagate out of Step
 //   const float FrameStep = 1/60 s        the time of one frame at Time.timeScale 1
 // Elsewhere, for the host: Input.SetKey / SetMouse / SetTouch / EndTouch (Input.cs);
-// Application.platform, Application.systemLanguage (settable), Application.OpenedURLs;
+// Application.platform, Application.OpenedURLs;
 // Handheld.vibrateCount; AudioSource.played.
 //
 // One frame (Step): apply a pending scene load (destroy the roots not kept by DontDestroyOnLoad,

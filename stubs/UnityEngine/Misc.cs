@@ -72,28 +72,19 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// platform and systemLanguage are set by the host (defaults Android, and Russian where the
-	/// machine's language, Host.Language, is Russian, English otherwise); OpenURL is
+	/// platform is set by the host (default Android); systemLanguage is Russian where the machine's
+	/// language, Host.Language, is Russian, English otherwise; OpenURL is
 	/// recorded in OpenedURLs and printed, as a device would open it; Quit sets Host.QuitRequested.
 	/// </summary>
 	public static partial class Application
 	{
 		internal static bool quitRequested;
-		static SystemLanguage? languageSet;
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
 		public static SystemLanguage systemLanguage
 		{
-			get
-			{
-				if (languageSet.HasValue)
-				{
-					return languageSet.Value;
-				}
-				return Host.Language.Split('_', '.', '-', '@')[0] == "ru" ? SystemLanguage.Russian : SystemLanguage.English;
-			}
-			set { languageSet = value; }
+			get { return Host.Language.Split('_', '.', '-', '@')[0] == "ru" ? SystemLanguage.Russian : SystemLanguage.English; }
 		}
 
 		public static readonly List<string> OpenedURLs = new List<string>();
@@ -113,7 +104,6 @@ namespace UnityEngine
 		{
 			quitRequested = false;
 			platform = RuntimePlatform.Android;
-			languageSet = null;
 			OpenedURLs.Clear();
 		}
 	}
