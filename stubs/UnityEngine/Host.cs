@@ -709,6 +709,19 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Sends the message to the running behaviours of the object.</summary>
+		internal static void SendToObject(GameObject go, string message, params object[] args)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && Runs(mb))
+				{
+					Send(mb, message, args);
+				}
+			}
+		}
+
 		internal static void Report(Exception e)
 		{
 			Exceptions.Add(e);
@@ -967,7 +980,7 @@ namespace UnityEngine
 		{
 			for (int i = (int)Math.Ceiling(seconds / FrameStep - 1e-4); i > 0 && !QuitRequested; i--)
 			{
-				WWW.WaitAll((int)Math.Ceiling(FrameStep * 1000));
+				WaitForRequests((int)Math.Ceiling(FrameStep * 1000));
 				Step();
 			}
 		}

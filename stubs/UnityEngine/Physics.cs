@@ -199,15 +199,7 @@ namespace UnityEngine
 			{
 				return;
 			}
-			GameObject go = self.gameObject;
-			foreach (Component c in go.components.ToArray())
-			{
-				MonoBehaviour mb = c as MonoBehaviour;
-				if (mb != null && !mb.destroyed && !mb.destroying && mb.enabledFlag && go.activeInHierarchy)
-				{
-					Host.Send(mb, message, other);
-				}
-			}
+			Host.SendToObject(self.gameObject, message, other);
 		}
 
 		/// <summary>The nearest enabled collider (triggers too, not on the Ignore Raycast layer) hit by the ray within maxDistance.</summary>

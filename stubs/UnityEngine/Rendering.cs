@@ -258,13 +258,7 @@ namespace UnityEngine
 			{
 				if ((from < e.time && e.time <= to) || (from < e.time + clipLength && e.time + clipLength <= to))
 				{
-					foreach (Component c in gameObject.components.ToArray())
-					{
-						if (c is MonoBehaviour)
-						{
-							Host.Send((MonoBehaviour)c, e.functionName);
-						}
-					}
+					Host.SendToObject(gameObject, e.functionName);
 				}
 			}
 		}
