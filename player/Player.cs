@@ -4,7 +4,7 @@
 // the engine stand-in and takes input from typed lines:
 //   wait SECONDS | down KEY | up KEY | key KEY | click PATH | touch X Y | drag X Y | lift
 //   screen | where NAME | quit
-// With FIRST_SCENE the boot scene is built, then that scene is loaded at the first frame.
+// With FIRST_SCENE the boot scene runs its first frame, then that scene is loaded at the next.
 // Each input line is followed by one frame; "key" is down, a frame, up, a frame.
 using System;
 using System.Collections.Generic;
@@ -83,12 +83,7 @@ public static class Player
 	public static int Main(string[] args)
 	{
 		setScenes(args.Length > 0 ? args[0] : null);
-		Host.LoadFirstScene(0);
-		if (args.Length > 1)
-		{
-			// The boot scene's kept objects, such as the SoundController, come along to the first scene.
-			UnityEngine.SceneManagement.SceneManager.LoadScene(args[1]);
-		}
+		start(args.Length > 1 ? args[1] : null);
 
 		string line;
 		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
@@ -116,6 +111,21 @@ public static class Player
 			Console.WriteLine("(the game quit)");
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// Starts the boot scene. A first scene is loaded from the boot scene's first frame, as a load asked
+	/// in Unity's first frame: it replaces the boot scene after that frame's Start calls.
+	/// </summary>
+	public static void start(string firstScene)
+	{
+		Host.LoadFirstScene(0);
+		if (firstScene != null)
+		{
+			Host.RunFrames(1);
+			// The boot scene's kept objects, such as the SoundController, come along to the first scene.
+			UnityEngine.SceneManagement.SceneManager.LoadScene(firstScene);
+		}
 	}
 
 	/// <summary>

@@ -33,9 +33,11 @@ public class CrosspromoTests : PanelTest, IDisposable
 		server.Stop();
 	}
 
+	/// <summary>Starts the game as the player does with the first scene MainMenu, and loads it.</summary>
 	private static void load()
 	{
-		Host.LoadFirstScene("MainMenu");
+		Player.start("MainMenu");
+		Host.RunFrames(1);
 	}
 
 	/// <summary>Frames until the downloads, and those they start, have ended.</summary>
@@ -64,7 +66,7 @@ public class CrosspromoTests : PanelTest, IDisposable
 	}
 
 	[Fact]
-	public void InitialiseSetsPlatformBundleButtonsAndReportsTheStart()
+	public void InitialiseSetsPlatformBundleButtonsAndReportsTheStartOnce()
 	{
 		load();
 		settle();
@@ -72,6 +74,9 @@ public class CrosspromoTests : PanelTest, IDisposable
 		Assert.Equal("com.example.ball", Main.bundleId);
 		Assert.True(Main.twitterButton);
 		Assert.False(Main.facebookButton);
+		// A return to the main menu reports no other start.
+		UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+		settle();
 		Assert.Equal("GET /ReportReceiver.php?platform=Android&language=English&BundleName=com.example.ball&ReportType=AppStart HTTP/1.1",
 			Assert.Single(reports("AppStart")));
 		Assert.Empty(reports("AppInstall"));
