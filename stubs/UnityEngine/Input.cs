@@ -187,7 +187,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, KeyCode> names = new Dictionary<string, KeyCode>
 		{
 			{ "return", KeyCode.Return }, { "escape", KeyCode.Escape }, { "space", KeyCode.Space },
-			{ "up", KeyCode.UpArrow }, { "right", KeyCode.RightArrow }, { "left", KeyCode.LeftArrow }
+			{ "up", KeyCode.UpArrow }, { "down", KeyCode.DownArrow }, { "right", KeyCode.RightArrow }, { "left", KeyCode.LeftArrow }
 		};
 
 		internal static KeyCode KeyFromName(string name)
