@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -26,6 +27,9 @@ public abstract class GameTest : IDisposable
 	{
 		Host.Reset();
 		Host.RethrowExceptions = true;
+		// Every test starts from the same language and number format, whatever the machine's.
+		Host.Language = "en_US.UTF-8";
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		File.WriteAllText(prefsPath, "{}");
 		Host.PlayerPrefsPath = prefsPath;
 		if (freshStatics == null)
