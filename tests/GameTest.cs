@@ -94,8 +94,7 @@ public abstract class GameTest : IDisposable
 		}
 		File.WriteAllText(Path.Combine(levelFolder, name + ".json"), "{\"objects\": [" + string.Join(",\n", objects) + "]}");
 		Player.setScenes(levelFolder);
-		Host.LoadFirstScene(0);
-		UnityEngine.SceneManagement.SceneManager.LoadScene(name);
+		Player.start(name);
 		Host.Run(wait);
 	}
 
