@@ -159,6 +159,14 @@ public class ChooseLevel : MonoBehaviour
 		yield break;
 	}
 
+	/// <summary>
+	/// Closing the panel stops a slide, so its block on the arrow buttons ends with it.
+	/// </summary>
+	private void OnDisable()
+	{
+		isPagesMoving = false;
+	}
+
 	private void SetCurrentPointer(int currentPointer, GameObject lvlToSelect)
 	{
 		Vector3 currentPointerVec = Vector3.one*currentPointerScale;

@@ -155,9 +155,10 @@ public class GameAnimationManager : MonoBehaviour {
 			animation = gameObject.AddComponent<AnimCaptured>();
 		}
 
-		// Unmatched types also end here, and their params are dropped.
+		// Unmatched types also end here: their params are dropped, and no animation is current.
 		if(animation == null)
 		{
+			animationNow = false;
 			SLog.logError("GameAnimationManager startAnimation: type == " + type.ToString() + ", GameAnimationBase animation == null");
 			return;
 		}

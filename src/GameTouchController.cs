@@ -330,7 +330,12 @@ public class GameTouchController : MonoBehaviour
             {
 				// Any mapped key press switches to keyboard mode, which hides the on-screen
 				// buttons.
-				keyboardEnabled = true;
+				if (!keyboardEnabled)
+				{
+					keyboardEnabled = true;
+					if (OnKeyboardStart != null)
+						OnKeyboardStart();
+				}
 
 				if (code == KeyCode.Space )
 
@@ -366,7 +371,8 @@ public class GameTouchController : MonoBehaviour
         {
             if (code == keyboardButton)
             {
-                if (Input.GetKeyUp(code))
+                // Held no more, even if it was let go while input was not read (pause).
+                if (!Input.GetKey(code))
                 {
                     touchType = GameTouchType.None;
 

@@ -369,10 +369,13 @@ public class LevelElements : MonoBehaviour {
 
 		if(isAllKeysRecieved()){
 
-			// exitNum is -1 if no Exit was found, and indexing with it would throw.
-			ElementExit exit = (ElementExit)elements[exitNum];
+			// A level with no Exit has nothing to open.
+			ElementExit exit = getElementExit();
 
-			exit.setOpen();
+			if(exit != null){
+
+				exit.setOpen();
+			}
 		}
 	}
 
@@ -394,7 +397,7 @@ public class LevelElements : MonoBehaviour {
 
 	public ElementExit getElementExit(){
 
-		if(elements[exitNum] != null){
+		if(exitNum != -1 && elements[exitNum] != null){
 
 			return (ElementExit)elements[exitNum];
 		}
@@ -714,9 +717,8 @@ public class LevelElements : MonoBehaviour {
 
 		for(int i = 0; i < elements.Length; i++){
 
-			// Elements are not null-checked here, so every slot must have been filled during the
-			// scan.
-			if(elements[i].getElementType() == LevelElementType.MovingBrick){
+			// A slot left null by a failed factory counts by its scanned position.
+			if(elements[i] != null && elements[i].getElementType() == LevelElementType.MovingBrick){
 
 				ElementMovingBrick	mBrick = (ElementMovingBrick)elements[i];
 
@@ -818,11 +820,16 @@ public class LevelElements : MonoBehaviour {
 
 		for(int i = 0; i < elements.Length; i++){
 
+			// Slots left null by a failed factory are skipped; the level error is already set.
+			if(elements[i] == null){
+				continue;
+			}
+
 			Vector3 position = elements[i].getTransform().position;
 
 			foreach(int n in numbers.ToArray()){
 
-				if((i != n) &&
+				if((i != n) && elements[n] != null &&
 				    position == elements[n].getTransform().position){
 
 					SLog.log("Duplicate element at position " + position.ToString() + 

@@ -59,7 +59,7 @@ public class SoundController : MonoBehaviour
 					break;
 			}
 			backgroundTrak = value;
-			source.Play();
+			BackgroundTrack.Play();
 		}
 	}
 

@@ -116,7 +116,8 @@ public class ViewLevelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// E.g. speed 0.3 drops by 0.01 per call until it reaches 0.2, then by 0.005.
+	/// E.g. speed 0.3 drops by 0.01 per call until it reaches 0.2, then by 0.005. At 0.005 or
+	/// less the step is the whole speed, so it stops.
 	/// </summary>
 	public float getFadingStep (float speed)
 	{
@@ -133,7 +134,7 @@ public class ViewLevelController : MonoBehaviour
 		else if (speed > 0.005)
 			return 0.001f;
 
-		return 0;
+		return speed;
 
 	}
 

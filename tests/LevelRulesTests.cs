@@ -97,10 +97,12 @@ public class LevelRulesTests : GameTest
 		Assert.InRange(Ball.getHotTime(), hot - 1.2f, hot - 0.8f);
 	}
 
-	[Fact]
-	public void LevelWithErrorsDoesNotStart()
+	[Theory]
+	[InlineData("Brick 0 0 0.5")]
+	[InlineData("Brick 0 0 0 \"tag\": \"Timer\"")]
+	public void LevelWithErrorsDoesNotStart(string element)
 	{
-		StartLevel("world1_level1", 0, "Brick 0 0 0.5");
+		StartLevel("world1_level1", 0, element);
 		Assert.Null(Ball);
 		Assert.Null(Object.FindObjectOfType<GameUI>());
 	}

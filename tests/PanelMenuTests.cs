@@ -205,6 +205,10 @@ public class PanelMenuTests : PanelTest
 		AssertPage(3);
 		Type("click " + Menu + "PanelChooseLevel/ButtonLeft", "wait 0.5");
 		AssertPage(2);
+		// A slide cut short by closing the list does not block the arrows when it opens again.
+		Type("click " + Menu + "PanelChooseLevel/ButtonRight", "click " + Menu + "PanelChooseLevel/ButtonBack");
+		Type("click " + Menu + "PanelWorlds/Worlds/World1", "click " + Menu + "PanelChooseLevel/ButtonRight", "wait 0.5");
+		AssertPage(2);
 	}
 
 	[Fact]

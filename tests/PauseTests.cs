@@ -46,6 +46,29 @@ public class PauseTests : GameTest
 	}
 
 	[Fact]
+	public void AKeyLetGoDuringThePauseStopsTheBall()
+	{
+		StartLevel("world1_level1", 60, Start, "Brick 0 0 1", "Brick 0 0 2", "Brick 0 0 3");
+		Type("down up", "key escape", "up up", "key escape", "wait 1.5");
+		Near(new Vector3(0, 1, 1), Ball.getPosition());
+	}
+
+	[Fact]
+	public void TheLevelOverviewCoastsAfterADragThenStops()
+	{
+		StartLevel("world1_level1", 60, Start);
+		Type("key escape", "click PopupPause/ButtonViewLevel", "touch 960 540", "drag 1000 540", "lift");
+		Transform view = GameObject.Find("ViewLevel").transform;
+		Quaternion lifted = view.localRotation;
+		Type("wait 0.5");
+		Assert.NotEqual(lifted, view.localRotation);
+		Type("wait 3");
+		Quaternion still = view.localRotation;
+		Type("wait 1");
+		Assert.Equal(still, view.localRotation);
+	}
+
+	[Fact]
 	public void TouchDragLooksAroundUntilLifted()
 	{
 		StartLevel("world1_level1", 60, Start);

@@ -35,6 +35,17 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void AQueuedRequestWithNoAnimationLeavesTheBallFreeToMove()
+	{
+		StartLevel("world1_level1", 60, Start, "Brick 0 0 1", "Brick 0 0 2");
+		GameAnimationManager animations = Object.FindObjectOfType<GameAnimationManager>();
+		Type("key up");
+		animations.addAnimation(AnimMoveBase.getParams(Ball, BallMoveType.Impossible, false));
+		Type("wait 1", "key up", "wait 0.5");
+		Near(new Vector3(0, 1, 2), Ball.getPosition());
+	}
+
+	[Fact]
 	public void TouchButtonsMoveThroughTheUICamera()
 	{
 		StartLevel("world1_level1", 60, Start, "Brick 0 0 1");
