@@ -34,8 +34,7 @@ public class AnimCaptured : GameAnimationBase
 
     public override void onAnimationStart()
     {
-        // Uses the first ElementBall found in the scene, not the ball from the params.
-        ElementBall ballObj = FindObjectOfType<ElementBall>();
+        ElementBall ballObj = _animParams.getElementBall();
         Vector3 dir = ballObj.getFallDirection();
         ballObj.partsHolder.DestroyAinmation(dir);
         // Hides the fire mesh so it does not stay visible over the broken ball.

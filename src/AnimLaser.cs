@@ -32,8 +32,7 @@ public class AnimLaser : GameAnimationBase
 
 	public override void onAnimationStart()
 	{
-		// Acts on the first ElementBall in the scene rather than the params' ball.
-		ElementBall elementBall = Object.FindObjectOfType<ElementBall>();
+		ElementBall elementBall = _animParams.getElementBall();
 		Vector3 fallDirection = elementBall.getFallDirection();
 		elementBall.partsHolder.DestroyAinmation(fallDirection);
 		SoundController.instance.PlayBallCrashLaser();

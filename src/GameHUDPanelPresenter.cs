@@ -12,7 +12,7 @@ public class GameHUDPanelPresenter : MonoBehaviour
 	public Button MoveForwardButton;
 	public Button JumpForwardButton;
 	
-	void Start ()
+	void OnEnable ()
 	{
 		ToggleUIButtons();
 		// The event is static, so the subscription must be removed in OnDisable or it keeps

@@ -29,7 +29,7 @@ public class GameTimer : MonoBehaviour
         life = _levelTime;
 
         timerText = this.gameObject.GetComponent<Text>();
-		timerText.text = TimeBase.timeToText(timeGame, TimeBase.TimeFormat.MS);
+		timerText.text = TimeBase.timeToText((int)life, TimeBase.TimeFormat.MS);
 
         initialized = true;
     }

@@ -133,7 +133,15 @@ public abstract class LevelElementBase : MonoBehaviour {
     public virtual void destroyElement(bool destroyGameObject) {
         boxCollider = null;
         _transform = null;
+        // Destroy waits for the frame's end; this element's Update must not run until then.
+        enabled = false;
         if (destroyGameObject) {
+            // The transparent materials were made for this element's renderers, which go with it.
+            if (_modelMaterailsTransparent != null) {
+                foreach (Material material in _modelMaterailsTransparent) {
+                    Destroy(material);
+                }
+            }
             Destroy(gameObject);
         } else {
             Destroy(gameObject.GetComponent<LevelElementBase>());

@@ -4,7 +4,7 @@ public class UIBase : MonoBehaviour
 {
 	public static Quaternion getBaseRotation()
 	{
-		return new Quaternion(0.0f, 180.0f, 0.0f, 0.0f);
+		return Quaternion.Euler(0.0f, 180.0f, 0.0f);
 	}
 	
 	/// <summary>
