@@ -31,13 +31,15 @@ namespace Crosspromo
 		}
 		IEnumerator DownloadBannerXml(string Url)
 		{
+			// This download's own document, even when another download starts before it ends.
+			XmlDocument Document = DownloadedBannerXml;
 			WWW XmlFile = new WWW(Url);
 			// Waits for the request to finish; the coroutine resumes on a later frame.
 			yield return XmlFile;
 			try
 			{
-				DownloadedBannerXml.LoadXml(XmlFile.text);
-				OnBannerXMLDownloaded(DownloadedBannerXml);
+				Document.LoadXml(XmlFile.text);
+				OnBannerXMLDownloaded(Document);
 			}
 			catch (XmlException E)
 			{

@@ -25,13 +25,15 @@ namespace Crosspromo
 		}
 		IEnumerator DownloadCrossLinksXml(string Url)
 		{
+			// This download's own document, even when another download starts before it ends.
+			XmlDocument Document = DownloadedCrossLinksXml;
 			WWW XmlFile = new WWW(Url);
 			yield return XmlFile;
 			try
 			{
-				DownloadedCrossLinksXml.LoadXml(XmlFile.text);
-				// Listeners get the same instance that is stored in DownloadedCrossLinksXml.
-				OnCrossLinksXMLDownloaded(DownloadedCrossLinksXml);
+				Document.LoadXml(XmlFile.text);
+				// Listeners get the instance stored in DownloadedCrossLinksXml when this download started.
+				OnCrossLinksXMLDownloaded(Document);
 			}
 			catch (XmlException E)
 			{

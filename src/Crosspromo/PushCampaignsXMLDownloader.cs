@@ -24,14 +24,16 @@ namespace Crosspromo
 		}
 		IEnumerator DownloadPushCampaignsXml(string Url)
 		{
+			// This download's own document, even when another download starts before it ends.
+			XmlDocument Document = DownloadedPushCampaignsXml;
 			WWW XmlFile = new WWW(Url);
 			// Resumes once the request completes; the body is parsed on that frame.
 			yield return XmlFile;
 			try
 			{
 				// On malformed XML no event fires and only the logs show the failure.
-				DownloadedPushCampaignsXml.LoadXml(XmlFile.text);
-				OnPushCampaignsXMLDownloaded(DownloadedPushCampaignsXml);
+				Document.LoadXml(XmlFile.text);
+				OnPushCampaignsXMLDownloaded(Document);
 			}
 			catch (XmlException E)
 			{

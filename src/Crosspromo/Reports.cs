@@ -73,6 +73,9 @@ namespace Crosspromo
 			Debugger.Log ("Application Start Report URL:"+ReportURL);
 			new WWW(ReportURL);
 
+			// The referral link comes from an Android plug-in; other platforms have no Java bridge.
+			if (Application.platform != RuntimePlatform.Android)
+				return;
 
 						AndroidJavaClass refrectie_java_wrapper_class = new AndroidJavaClass ("com.selretor.refreceiver.Refreceiver");
 						string RefLink = refrectie_java_wrapper_class.CallStatic <string> ("GetReferralLink");
