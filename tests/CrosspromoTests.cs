@@ -52,6 +52,8 @@ public class CrosspromoTests : PanelTest, IDisposable
 
 	private List<string> reports(string type)
 	{
+		// The reports are sent without waiting for an answer: the server may not have them yet.
+		Host.WaitForRequests();
 		lock (server.Requests)
 		{
 			return server.Requests.FindAll(r => r.StartsWith("GET /ReportReceiver.php?") && r.Contains("&ReportType=" + type));
