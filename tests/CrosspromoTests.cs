@@ -218,12 +218,12 @@ public class CrosspromoTests : PanelTest, IDisposable
 	public void CampaignShowsUpToItsCountAndNotAgainWithinADay()
 	{
 		PushCampaign c = new PushCampaign { PushCampaignId = "5", AppName = "A", ShowCount = 2 };
-		Assert.True(c.isPassibleToShow());
-		Assert.False(c.isPassibleToShow());
+		Assert.True(c.isPossibleToShow());
+		Assert.False(c.isPossibleToShow());
 		PlayerPrefs.SetString("ShowTime5", DateTime.Now.AddDays(-3).ToString());
-		Assert.True(c.isPassibleToShow());
+		Assert.True(c.isPossibleToShow());
 		PlayerPrefs.SetString("ShowTime5", DateTime.Now.AddDays(-3).ToString());
-		Assert.False(c.isPassibleToShow());
+		Assert.False(c.isPossibleToShow());
 		Assert.Equal(2, PlayerPrefs.GetInt("Count5"));
 	}
 

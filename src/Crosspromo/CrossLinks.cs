@@ -30,8 +30,7 @@ namespace Crosspromo
 			yield return IconFile;
 			if (IconFile.error == null)
 			{
-				Sprite tempSprite = new Sprite();
-				tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
+				Sprite tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
 				
 				GetComponent<Image>().color = new Color32(255,255,255,255);
 				GetComponent<Image>().sprite = tempSprite; 
@@ -291,8 +290,7 @@ namespace Crosspromo
 			yield return IconFile;
 			if (IconFile.error == null)
 			{
-				Sprite tempSprite = new Sprite();
-				tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
+				Sprite tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
 				
 				AppIcon.GetComponent<Image>().color = new Color32(255,255,255,255);
 				AppIcon.GetComponent<Image>().sprite = tempSprite; 
@@ -303,7 +301,7 @@ namespace Crosspromo
 		
 		public void OpenLink ()
 		{
-			Reports.ReportCrossLnikTransition(this.BundleName);
+			Reports.ReportCrossLinkTransition(this.BundleName);
 			Application.OpenURL (this.ButtonURL);
 		}
 	}
@@ -395,7 +393,7 @@ namespace Crosspromo
 		
 			foreach (PushCampaign pc in CurrentPushCampaigns)
 			{
-				if (pc.isPassibleToShow())
+				if (pc.isPossibleToShow())
 				{
 					pushPanel.SetActive (true);
 					Main.ShowedInThisLaunch = true;
@@ -456,8 +454,7 @@ namespace Crosspromo
 			yield return IconFile;
 			if (IconFile.error == null)
 			{
-				Sprite tempSprite = new Sprite();
-				tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
+				Sprite tempSprite = Sprite.Create (IconFile.texture, new Rect(0,0, IconFile.texture.width, IconFile.texture.height), new Vector2());
 				
 				AppIcon.GetComponent<Image>().color = new Color32(255,255,255,255);
 				AppIcon.GetComponent<Image>().sprite = tempSprite; 

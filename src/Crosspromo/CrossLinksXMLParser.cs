@@ -43,17 +43,17 @@ namespace Crosspromo
 			Debug.Log ("Сохраняю что кампания "+AppName+" была показана "+currentCount+" раз");
 		}
 
-		public bool isPassibleToShow () //проверки на то, сколько разы и когда показывалась данная кампания
+		public bool isPossibleToShow () //проверки на то, сколько разы и когда показывалась данная кампания
 		{
-			bool IsPassible = false;
+			bool IsPossible = false;
 			
 			if ((PlayerPrefs.GetInt(ShowCountPrefix+PushCampaignId, 0) < ShowCount)&(IsTimeToShow()))
 			{
-				IsPassible = true;
+				IsPossible = true;
 				markAsShowed();
 			}
 
-			return IsPassible;
+			return IsPossible;
 		}
 
 		private bool IsTimeToShow ()

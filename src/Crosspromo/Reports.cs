@@ -29,7 +29,7 @@ namespace Crosspromo
 			new WWW(ReportURL);
 		}
 		
-		public static void ReportCrossLnikTransition(string TargetBundleName)
+		public static void ReportCrossLinkTransition(string TargetBundleName)
 		{
 			string ReportURL = Main.ServerURL + "ReportReceiver.php?" +
 				"platform="+Main.platform+
@@ -77,8 +77,8 @@ namespace Crosspromo
 			if (Application.platform != RuntimePlatform.Android)
 				return;
 
-						AndroidJavaClass refrectie_java_wrapper_class = new AndroidJavaClass ("com.selretor.refreceiver.Refreceiver");
-						string RefLink = refrectie_java_wrapper_class.CallStatic <string> ("GetReferralLink");
+						AndroidJavaClass RefReceiverClass = new AndroidJavaClass ("com.selretor.refreceiver.Refreceiver");
+						string RefLink = RefReceiverClass.CallStatic <string> ("GetReferralLink");
 						if (RefLink!=string.Empty)
 		
 			{

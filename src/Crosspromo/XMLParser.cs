@@ -7,24 +7,24 @@ namespace Crosspromo
 	{
 		public static  List<PushCampaign> ParsePushCampaignXML(XmlDocument PushCampaignXML)
 		{
-			List<PushCampaign> CrossLinks = new List<PushCampaign>();
+			List<PushCampaign> PushCampaigns = new List<PushCampaign>();
 			try
 			{
 				// ChildNodes[1] is taken as the root element, which holds only when the document's
 				// first child is the XML declaration. Each child of that root is one campaign.
-				foreach (XmlNode SingleCrossLink in PushCampaignXML.ChildNodes[1])
+				foreach (XmlNode SinglePushCampaign in PushCampaignXML.ChildNodes[1])
 				{
-					PushCampaign NewCrossLink = new PushCampaign();
+					PushCampaign NewPushCampaign = new PushCampaign();
 					// Every child element read here must be present in each entry.
-					NewCrossLink.AppName = SingleCrossLink["AppName"].InnerText;
-					NewCrossLink.ButtonText = SingleCrossLink["ButtonText"].InnerText;
-					NewCrossLink.ButtonURL = SingleCrossLink["ButtonURL"].InnerText;
-					NewCrossLink.ImageURL = SingleCrossLink["ImageURL"].InnerText;
-					NewCrossLink.PromoText = SingleCrossLink["PromoText"].InnerText;
-					NewCrossLink.PushCampaignId = SingleCrossLink["Id"].InnerText;
+					NewPushCampaign.AppName = SinglePushCampaign["AppName"].InnerText;
+					NewPushCampaign.ButtonText = SinglePushCampaign["ButtonText"].InnerText;
+					NewPushCampaign.ButtonURL = SinglePushCampaign["ButtonURL"].InnerText;
+					NewPushCampaign.ImageURL = SinglePushCampaign["ImageURL"].InnerText;
+					NewPushCampaign.PromoText = SinglePushCampaign["PromoText"].InnerText;
+					NewPushCampaign.PushCampaignId = SinglePushCampaign["Id"].InnerText;
 					// ShowCount must be a plain integer in the element text.
-					NewCrossLink.ShowCount = int.Parse(SingleCrossLink["ShowCount"].InnerText);
-					CrossLinks.Add(NewCrossLink);
+					NewPushCampaign.ShowCount = int.Parse(SinglePushCampaign["ShowCount"].InnerText);
+					PushCampaigns.Add(NewPushCampaign);
 
 				}
 			}
@@ -34,7 +34,7 @@ namespace Crosspromo
 			}
 			// After an XmlException the list keeps the entries parsed before it; with no entries
 			// it is empty.
-			return CrossLinks;
+			return PushCampaigns;
 		}
 
 		public static List<CrossLink> ParseCrossLinksXML(XmlDocument CrossLinksXML)
