@@ -36,7 +36,7 @@ public class AnimCaptured : GameAnimationBase
     {
         ElementBall ballObj = _animParams.getElementBall();
         Vector3 dir = ballObj.getFallDirection();
-        ballObj.partsHolder.DestroyAinmation(dir);
+        ballObj.partsHolder.DestroyAnimation(dir);
         // Hides the fire mesh so it does not stay visible over the broken ball.
         MeshRenderer fire = ballObj.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
         if(fire != null)

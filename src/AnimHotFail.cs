@@ -40,7 +40,7 @@ public class AnimHotFail : GameAnimationBase
 	{
 		ElementBall component = ballTransform.GetComponent<ElementBall>();
 		Vector3 fallDirection = component.getFallDirection();
-		component.partsHolder.DestroyAinmation(fallDirection);
+		component.partsHolder.DestroyAnimation(fallDirection);
 		SoundController.instance.PlayBallCrashFire();
 		if (GameSettings.VibrationOn)
 		{

@@ -34,7 +34,7 @@ public class AnimLaser : GameAnimationBase
 	{
 		ElementBall elementBall = _animParams.getElementBall();
 		Vector3 fallDirection = elementBall.getFallDirection();
-		elementBall.partsHolder.DestroyAinmation(fallDirection);
+		elementBall.partsHolder.DestroyAnimation(fallDirection);
 		SoundController.instance.PlayBallCrashLaser();
 		// This call chain needs a BallHotColor child to exist before the null check runs.
 		MeshRenderer component = elementBall.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();

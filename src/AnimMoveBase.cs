@@ -20,7 +20,7 @@ public class AnimMoveBase : BallAnimationBase
 	{
 		_animParams.getElementBall().getAnimBallScale().onMoveAnimationStart();
 		// Uses the first ElementBall in the scene, not necessarily the one in the params.
-		Object.FindObjectOfType<ElementBall>().PlayeRollSound(true);
+		Object.FindObjectOfType<ElementBall>().PlayRollSound(true);
 		base.onAnimationStart();
 	}
 
@@ -29,6 +29,6 @@ public class AnimMoveBase : BallAnimationBase
 	/// </summary>
 	private void OnDisable()
 	{
-		Object.FindObjectOfType<ElementBall>().PlayeRollSound(false);
+		Object.FindObjectOfType<ElementBall>().PlayRollSound(false);
 	}
 }

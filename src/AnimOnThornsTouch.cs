@@ -31,7 +31,7 @@ public class AnimOnThornsTouch : GameAnimationBase
 		// vibration.
 		ElementBall component = ballTransform.GetComponent<ElementBall>();
 		Vector3 fallDirection = component.getFallDirection();
-		component.partsHolder.DestroyAinmation(fallDirection);
+		component.partsHolder.DestroyAnimation(fallDirection);
 		MeshRenderer component2 = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
 		if (component2 != null)
 		{

@@ -8,7 +8,7 @@ public class BallPartsHolder : MonoBehaviour
 	/// <summary>
 	/// Gravity turns toward the fall direction, as for a falling brick, and every part falls.
 	/// </summary>
-	public void DestroyAinmation(Vector3 fallDirection)
+	public void DestroyAnimation(Vector3 fallDirection)
 	{
 		Physics.gravity = fallDirection * 9.8f;
 		foreach (ElementBallPart part in GetComponentsInChildren<ElementBallPart>())

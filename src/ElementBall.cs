@@ -156,7 +156,7 @@ public class ElementBall : MonoBehaviour
 	/// <summary>
 	/// The pill makes the camera sway from side to side for a few seconds.
 	/// </summary>
-	public void onPillRecieved()
+	public void onPillReceived()
 	{
 		pillTime = PILL_ANIMATION_TIME;
 	}
@@ -244,7 +244,7 @@ public class ElementBall : MonoBehaviour
 		}
 	}
 
-	public void PlayeRollSound(bool play)
+	public void PlayRollSound(bool play)
 	{
 		if (play && !rollSource.isPlaying)
 		{

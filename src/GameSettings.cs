@@ -95,7 +95,7 @@ public class GameSettings
 		PlayerPrefs.SetInt(keyString, stars);
 	}
 	
-	public static int GetStartsForWorld(int world)
+	public static int GetStarsForWorld(int world)
 	{
 		int worldStars = 0;
 		
@@ -115,7 +115,7 @@ public class GameSettings
 		// Sums the three worlds only.
 		for(int i = 1; i <= 3; i++)
 		{
-			stars += GetStartsForWorld(i);
+			stars += GetStarsForWorld(i);
 		}
 		
 		return stars; 

@@ -354,12 +354,12 @@ public class LevelController : MonoBehaviour {
 
 			if(elementType == LevelElementType.Key){
 
-				onKeyRecieved((ElementKey)element);
+				onKeyReceived((ElementKey)element);
 				SoundController.instance.PlayKeySound();
 
 			}else if(elementType == LevelElementType.Coin){
 
-				onCoinRecieved((ElementCoin)element);
+				onCoinReceived((ElementCoin)element);
 				SoundController.instance.PlayCoinSound();
 
 			}else if(elementType == LevelElementType.Thorns){
@@ -385,7 +385,7 @@ public class LevelController : MonoBehaviour {
 				
 			}else if(elementType == LevelElementType.Timer){
 
-				onTimerRecieved((ElementTimer)element);
+				onTimerReceived((ElementTimer)element);
 
 			}else if(elementType == LevelElementType.Teleport){
 
@@ -424,7 +424,7 @@ public class LevelController : MonoBehaviour {
 
 			}else if(elementType == LevelElementType.Pill){
 
-				onPillRecieved((ElementPill)element);
+				onPillReceived((ElementPill)element);
 				SoundController.instance.PlayPoisonSound();
 				if(GameSettings.VibrationOn)
 				{
@@ -434,9 +434,9 @@ public class LevelController : MonoBehaviour {
 		}
 	}
 
-	private void onKeyRecieved(ElementKey key){
+	private void onKeyReceived(ElementKey key){
 
-		levelElements.onKeyRecieved(key);
+		levelElements.onKeyReceived(key);
 		_gameMainController.getGameUI().getGameKeys().addKey();
 	}
 
@@ -450,15 +450,15 @@ public class LevelController : MonoBehaviour {
 		if(levelElements.getElementExit().isOpened()){
 		
 			int coinsCount = levelElements.getCoinsCount();
-			int coinsRecieved = levelElements.getCoinsRecieved();
+			int coinsReceived = levelElements.getCoinsReceived();
 
 			int starsCount = 1;
 
-			if(coinsRecieved == coinsCount){
+			if(coinsReceived == coinsCount){
 
 				starsCount = 3;
 
-			}else if(coinsRecieved >= coinsCount / 2f){
+			}else if(coinsReceived >= coinsCount / 2f){
 
 				starsCount = 2;
 			}
@@ -513,9 +513,9 @@ public class LevelController : MonoBehaviour {
 		((SceneGame)SceneBase.getCurrentSceneClass()).onLevelCompleted(starsCount);
 	}
 
-	private void onCoinRecieved(ElementCoin coin){
+	private void onCoinReceived(ElementCoin coin){
 
-		levelElements.onCoinRecieved(coin);
+		levelElements.onCoinReceived(coin);
 		_gameMainController.getGameUI().getGameScore().addScore();
 	}
 
@@ -538,7 +538,7 @@ public class LevelController : MonoBehaviour {
 		_gameMainController.startAnimOnSpringboard();
 	}
 
-	private void onTimerRecieved(ElementTimer timer){
+	private void onTimerReceived(ElementTimer timer){
 
 		_gameMainController.getGameUI().getGameTimer().addTime(timer.getTimeBonus());
 		levelElements.destroyElement(timer);
@@ -587,10 +587,10 @@ public class LevelController : MonoBehaviour {
 		levelElements.changeLinkedLasersState(laserButton);
 	}
 
-	private void onPillRecieved(ElementPill pill){
+	private void onPillReceived(ElementPill pill){
 		
 		levelElements.destroyElement(pill);
-		ball.onPillRecieved();
+		ball.onPillReceived();
 	}
 
 

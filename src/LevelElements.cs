@@ -24,10 +24,10 @@ public class LevelElements : MonoBehaviour {
 	private int		exitNum = -1;
 
 	private int		keysCount = 0;
-	private int		keysRecieved = 0;
+	private int		keysReceived = 0;
 
 	private int		coinsCount = 0;
-	private int		coinsRecieved = 0;
+	private int		coinsReceived = 0;
 
 	private Vector3	levelBorderMax;
 	private Vector3	levelBorderMin;
@@ -344,11 +344,11 @@ public class LevelElements : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// With no keys (0 == 0) this is true, but the exit is only opened from onKeyRecieved.
+	/// With no keys (0 == 0) this is true, but the exit is only opened from onKeyReceived.
 	/// </summary>
-	public bool isAllKeysRecieved(){
+	public bool isAllKeysReceived(){
 
-		if(keysRecieved == keysCount){
+		if(keysReceived == keysCount){
 
 			return true;
 		}
@@ -361,13 +361,13 @@ public class LevelElements : MonoBehaviour {
 		return keysCount;
 	}
 
-	public void onKeyRecieved(ElementKey key){
+	public void onKeyReceived(ElementKey key){
 
-		keysRecieved ++;
+		keysReceived ++;
 
 		destroyElement(key);
 
-		if(isAllKeysRecieved()){
+		if(isAllKeysReceived()){
 
 			// A level with no Exit has nothing to open.
 			ElementExit exit = getElementExit();
@@ -384,14 +384,14 @@ public class LevelElements : MonoBehaviour {
 		return coinsCount;
 	}
 
-	public int getCoinsRecieved(){
+	public int getCoinsReceived(){
 
-		return coinsRecieved;
+		return coinsReceived;
 	}
 
-	public void onCoinRecieved(ElementCoin coin){
+	public void onCoinReceived(ElementCoin coin){
 
-		coinsRecieved ++;
+		coinsReceived ++;
 		destroyElement(coin);
 	}
 

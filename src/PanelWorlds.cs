@@ -22,13 +22,13 @@ public class PanelWorlds : MonoBehaviour {
 	}
 
 	void setStarsText() {
-		int firstWorldStars = GameSettings.GetStartsForWorld(1);
+		int firstWorldStars = GameSettings.GetStarsForWorld(1);
 		FirstWorldStars.text = firstWorldStars + "/90";
 
-		int secondWorldStars = GameSettings.GetStartsForWorld(2);
+		int secondWorldStars = GameSettings.GetStarsForWorld(2);
 		SecondWorldStars.text = secondWorldStars + "/90";
 
-		int thirdWorldStars = GameSettings.GetStartsForWorld(3);
+		int thirdWorldStars = GameSettings.GetStarsForWorld(3);
 		ThirdWorldStars.text = thirdWorldStars + "/90";
 
 		// For example, 45 + 30 + 0 gives 75.

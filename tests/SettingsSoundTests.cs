@@ -21,8 +21,8 @@ public class SettingsSoundTests : PanelTest
 		GameSettings.SetStarsForLevel(3, 30, 3);
 		GameSettings.SetStarsForLevel(4, 1, 3);
 		Assert.Equal(2, PlayerPrefs.GetInt("world1_level30_starts"));
-		Assert.Equal(new[] { 5, 1, 3, 9 }, new[] { GameSettings.GetStartsForWorld(1), GameSettings.GetStartsForWorld(2),
-			GameSettings.GetStartsForWorld(3), GameSettings.GetTotalStars() });
+		Assert.Equal(new[] { 5, 1, 3, 9 }, new[] { GameSettings.GetStarsForWorld(1), GameSettings.GetStarsForWorld(2),
+			GameSettings.GetStarsForWorld(3), GameSettings.GetTotalStars() });
 	}
 
 	[Theory]
