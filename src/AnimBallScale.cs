@@ -20,7 +20,7 @@ public class AnimBallScale : MonoBehaviour
 	public Vector3 localPositionMax = new Vector3(0f, -0.0125f, 0f);
 	public Vector3 localPositionMin = new Vector3(0f, 0.005f, 0f);
 
-	bool telportAnimation = false;
+	bool teleportAnimation = false;
 
 	/// <summary>
 	/// Adds the component and caches the transform. Update needs _transform, so a component added
@@ -82,12 +82,12 @@ public class AnimBallScale : MonoBehaviour
 
 	public void TeleportOutAnimation()
 	{
-		StartCoroutine(ballToNoramlScale());
+		StartCoroutine(ballToNormalScale());
 	}
 
 	private IEnumerator ballToLowScale()
 	{
-		telportAnimation = true;
+		teleportAnimation = true;
 		float animationSpeed = 5f;
 		// Shrinks uniformly at 5 per second, so from scale 1 it reaches 0 in about 0.2 s. The
 		// clamp to exactly 0 ends the loop.
@@ -103,7 +103,7 @@ public class AnimBallScale : MonoBehaviour
 		}
 	}
 
-	private IEnumerator ballToNoramlScale()
+	private IEnumerator ballToNormalScale()
 	{
 		float animationSpeed = 5f;
 		while(transform.localScale.x < 1f)
@@ -117,12 +117,12 @@ public class AnimBallScale : MonoBehaviour
 			yield return null;
 		}
 		// The idle animation in Update resumes only after the scale is back at 1.
-		telportAnimation = false;
+		teleportAnimation = false;
 	}
 
 	void Update ()
 	{
-		if(telportAnimation)
+		if(teleportAnimation)
 		{
 			return;
 		}
@@ -136,13 +136,13 @@ public class AnimBallScale : MonoBehaviour
 			{
 				scaleDelta *= 4f;
 			}
-			Vector3 posDelta = new Vector3(scaleDelta * 1f, -scaleDelta * 0.5f, 0f);
+			Vector3 scaleStep = new Vector3(scaleDelta * 1f, -scaleDelta * 0.5f, 0f);
 			Vector3 localPosDelta = new Vector3(0f, scaleDelta * 0.25f, 0f);
 			if(scaleDirection)
 			{
-				if(_transform.localScale.x + posDelta.x < localScaleMax.x)
+				if(_transform.localScale.x + scaleStep.x < localScaleMax.x)
 				{
-					_transform.localScale += posDelta;
+					_transform.localScale += scaleStep;
 					_transform.localPosition -= localPosDelta;
 				}
 				else
@@ -155,9 +155,9 @@ public class AnimBallScale : MonoBehaviour
 			}
 			else
 			{
-				if(_transform.localScale.x - posDelta.x > localScaleMin.x)
+				if(_transform.localScale.x - scaleStep.x > localScaleMin.x)
 				{
-					_transform.localScale -= posDelta;
+					_transform.localScale -= scaleStep;
 					_transform.localPosition += localPosDelta;
 				}
 				else

@@ -35,10 +35,10 @@ public class AnimBirdFly : GameAnimationBase {
 		_time = animationTime;
 		// Start offset example for TopRight with Normal distance: top 0.5, right 1, so the start
 		// is position - 25 * (forward - 0.5 up - right).
-		Vector3 midV = cameraTransform.forward - animParams.getStartLengthTop() * cameraTransform.up - animParams.getStartLengthRight() * cameraTransform.right;
-		fromPoint = cameraTransform.position - animParams.getDistanceLength() * midV;
+		Vector3 flyDirection = cameraTransform.forward - animParams.getStartLengthTop() * cameraTransform.up - animParams.getStartLengthRight() * cameraTransform.right;
+		fromPoint = cameraTransform.position - animParams.getDistanceLength() * flyDirection;
 		
-		middlePoint1 = cameraTransform.position - animParams.getDistanceLength() * midV * 0.9f;
+		middlePoint1 = cameraTransform.position - animParams.getDistanceLength() * flyDirection * 0.9f;
 		middlePoint2 = cameraTransform.position - animParams.getDistanceLength() / 5f * (cameraTransform.forward - animParams.getStartLengthTop() * cameraTransform.up);
 		toPoint = cameraTransform.position;
 		bezierCurves = new BezierCurves(fromPoint, middlePoint1, middlePoint2, toPoint);
@@ -53,8 +53,8 @@ public class AnimBirdFly : GameAnimationBase {
 	public override void onAnimation()
 	{
 		cameraTransform.position = bezierCurves.calculate(1.0f - _time / animationTime);
-		float v = rotateAngle * Time.deltaTime / animationTime;
-		cameraTransform.RotateAround(cameraTransform.position, cameraTransform.forward, v);
+		float angle = rotateAngle * Time.deltaTime / animationTime;
+		cameraTransform.RotateAround(cameraTransform.position, cameraTransform.forward, angle);
 	}
 	
 	public override void onAnimationEnd()

@@ -29,11 +29,11 @@ public class AnimFall : BallAnimationBase
 		{
 			// Drops one unit along the ball's own down axis and then snaps all three coordinates.
 			toPoint = SimpleOperations.getRoundedVector(fromPoint - ballTransform.up);
-			fallTime = 0.15f;
+			fallTime = ANIMATION_TIME;
 		}
 		bezierCurves = new BezierCurves(fromPoint, toPoint);
 		_time = fallTime;
-		initializeAngles(0f, 90f);
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	public override float getAnimationTime()

@@ -25,8 +25,7 @@ public class AnimHotFail : GameAnimationBase
 		ballTransform = _animParams.getElementBall().getTransform();
 		_offset = ANIMATION_OFFSET;
 		_time = ANIMATION_TIME;
-		// Literal 0.5 matches ANIMATION_DELAY_ON_END; keep the two in step.
-		_delayOnEnd = 0.5f;
+		_delayOnEnd = ANIMATION_DELAY_ON_END;
 		fromPoint = ballTransform.position;
 		toPoint = fromPoint;
 		bezierCurves = new BezierCurves(fromPoint, fromPoint + ballTransform.up, toPoint + ballTransform.up, toPoint);
@@ -38,9 +37,9 @@ public class AnimHotFail : GameAnimationBase
 	/// </summary>
 	public override void onAnimationStart()
 	{
-		ElementBall component = ballTransform.GetComponent<ElementBall>();
-		Vector3 fallDirection = component.getFallDirection();
-		component.partsHolder.DestroyAnimation(fallDirection);
+		ElementBall ball = ballTransform.GetComponent<ElementBall>();
+		Vector3 fallDirection = ball.getFallDirection();
+		ball.partsHolder.DestroyAnimation(fallDirection);
 		SoundController.instance.PlayBallCrashFire();
 		if (GameSettings.VibrationOn)
 		{
@@ -48,10 +47,10 @@ public class AnimHotFail : GameAnimationBase
 		}
 		// GetComponentInChildren must find a BallHotColor, because GetComponent is called on its
 		// result before the null check.
-		MeshRenderer component2 = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
-		if (component2 != null)
+		MeshRenderer meshRenderer = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
+		if (meshRenderer != null)
 		{
-			component2.enabled = false;
+			meshRenderer.enabled = false;
 		}
 	}
 
@@ -61,8 +60,8 @@ public class AnimHotFail : GameAnimationBase
 	private IEnumerator DestroyAnimation()
 	{
 		yield return new WaitForSeconds(0.05f);
-		ElementBallPart[] array = Object.FindObjectsOfType<ElementBallPart>();
-		foreach (ElementBallPart elementBallPart in array)
+		ElementBallPart[] parts = Object.FindObjectsOfType<ElementBallPart>();
+		foreach (ElementBallPart elementBallPart in parts)
 		{
 			elementBallPart.Fall();
 		}

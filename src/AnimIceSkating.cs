@@ -14,11 +14,11 @@ public class AnimIceSkating : AnimMoveBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.25f;
+		_time = ANIMATION_TIME;
 		fromPoint = ballTransform.position;
 		// Slides exactly one unit forward and leaves the result unrounded.
-		toPoint = fromPoint + 1f * ballTransform.forward;
-		initializeAngles(0f, 120f);
+		toPoint = fromPoint + DISTANCE * ballTransform.forward;
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	/// <summary>
@@ -27,9 +27,9 @@ public class AnimIceSkating : AnimMoveBase
 	/// </summary>
 	public override void onAnimation()
 	{
-		float num = Time.deltaTime / 0.25f;
-		ballTransform.position += (toPoint - fromPoint) * num;
-		float angle = 120f * Time.deltaTime / 0.25f;
+		float fraction = Time.deltaTime / ANIMATION_TIME;
+		ballTransform.position += (toPoint - fromPoint) * fraction;
+		float angle = ROTATE_ANGLE_MESH * Time.deltaTime / ANIMATION_TIME;
 		ballMeshTransform.RotateAround(ballMeshTransform.position, ballMeshTransform.right, angle);
 	}
 }

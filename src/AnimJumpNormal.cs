@@ -9,7 +9,7 @@ public class AnimJumpNormal : AnimJumpBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.5f;
+		_time = ANIMATION_TIME;
 		fromPoint = ballTransform.position;
 		// Two units forward; snapped only when the params ask for rounding.
 		toPoint = fromPoint + 2f * ballTransform.forward;
@@ -19,11 +19,11 @@ public class AnimJumpNormal : AnimJumpBase
 		}
 		// Control points one unit above both ends make the arc.
 		bezierCurves = new BezierCurves(fromPoint, fromPoint + ballTransform.up, toPoint + ballTransform.up, toPoint);
-		initializeAngles(0f, 240f);
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	public override float getAnimationTime()
 	{
-		return 0.5f;
+		return ANIMATION_TIME;
 	}
 }

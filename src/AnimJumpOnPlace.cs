@@ -9,17 +9,17 @@ public class AnimJumpOnPlace : AnimJumpBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.5f;
+		_time = ANIMATION_TIME;
 		fromPoint = ballTransform.position;
 		// Lands back on its own cell, snapped, after an arc straight up and down.
 		toPoint = fromPoint;
 		toPoint = SimpleOperations.getRoundedVector(toPoint);
 		bezierCurves = new BezierCurves(fromPoint, fromPoint + ballTransform.up, toPoint + ballTransform.up, toPoint);
-		initializeAngles(0f, 240f);
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	public override float getAnimationTime()
 	{
-		return 0.5f;
+		return ANIMATION_TIME;
 	}
 }

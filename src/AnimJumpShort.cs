@@ -9,17 +9,17 @@ public class AnimJumpShort : AnimJumpBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.5f;
+		_time = ANIMATION_TIME;
 		fromPoint = ballTransform.position;
 		// One unit forward, snapped, on the same 0.5 s arc as the other short jumps.
 		toPoint = fromPoint + ballTransform.forward;
 		toPoint = SimpleOperations.getRoundedVector(toPoint);
 		bezierCurves = new BezierCurves(fromPoint, fromPoint + ballTransform.up, toPoint + ballTransform.up, toPoint);
-		initializeAngles(0f, 240f);
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	public override float getAnimationTime()
 	{
-		return 0.5f;
+		return ANIMATION_TIME;
 	}
 }

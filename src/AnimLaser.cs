@@ -23,10 +23,10 @@ public class AnimLaser : GameAnimationBase
 	{
 		ballMeshTransform = _animParams.getElementBall().getBallMeshTransform();
 		ballMeshRenderer = ballMeshTransform.GetComponent<Renderer>();
-		_time = 1f;
-		_delayOnEnd = 0.5f;
+		_time = ANIMATION_TIME;
+		_delayOnEnd = ANIMATION_DELAY_ON_END;
 		// stateTime and visible are set up for blinking, but onAnimation leaves them unused.
-		stateTime = 1f - 0.1f;
+		stateTime = ANIMATION_TIME - ANIMATION_VISIBLE_TIME;
 		visible = true;
 	}
 
@@ -37,10 +37,10 @@ public class AnimLaser : GameAnimationBase
 		elementBall.partsHolder.DestroyAnimation(fallDirection);
 		SoundController.instance.PlayBallCrashLaser();
 		// This call chain needs a BallHotColor child to exist before the null check runs.
-		MeshRenderer component = elementBall.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
-		if (component != null)
+		MeshRenderer meshRenderer = elementBall.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
+		if (meshRenderer != null)
 		{
-			component.enabled = false;
+			meshRenderer.enabled = false;
 		}
 	}
 

@@ -9,7 +9,7 @@ public class AnimMoveForward : AnimMoveBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.3f;
+		_time = ANIMATION_TIME;
 		// In a linked move the points are offsets from the linked transform, and the end is one
 		// unit along the ball's up axis.
 		if (linkedAnimation)
@@ -20,16 +20,16 @@ public class AnimMoveForward : AnimMoveBase
 		else
 		{
 			fromPoint = ballTransform.position;
-			toPoint = fromPoint + 1f * ballTransform.forward;
+			toPoint = fromPoint + DISTANCE * ballTransform.forward;
 			toPoint = SimpleOperations.getRoundedVector(toPoint);
 		}
 		bezierCurves = new BezierCurves(fromPoint, toPoint);
-		initializeAngles(0f, 120f);
+		initializeAngles(0f, ROTATE_ANGLE_MESH);
 	}
 
 	public override float getAnimationTime()
 	{
-		return 0.3f;
+		return ANIMATION_TIME;
 	}
 
 	/// <summary>

@@ -13,18 +13,18 @@ public class AnimMoveOnCubeInside : AnimMoveBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.2f;
+		_time = ANIMATION_TIME;
 		fromPoint = ballTransform.position;
 		toPoint = fromPoint;
-		initializeAngles(-90f, 60f);
+		initializeAngles(ROTATE_ANGLE, ROTATE_ANGLE_MESH);
 	}
 
 	public override void onAnimation()
 	{
 		// Spreads -90 degrees over 0.2 s by frame time.
-		float angle = -90f * Time.deltaTime / 0.2f;
+		float angle = ROTATE_ANGLE * Time.deltaTime / ANIMATION_TIME;
 		ballTransform.RotateAround(ballTransform.position, ballTransform.right, angle);
-		float angle2 = 60f * Time.deltaTime / 0.2f;
-		ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, angle2);
+		float meshAngle = ROTATE_ANGLE_MESH * Time.deltaTime / ANIMATION_TIME;
+		ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, meshAngle);
 	}
 }

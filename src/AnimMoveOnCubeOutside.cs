@@ -15,7 +15,7 @@ public class AnimMoveOnCubeOutside : AnimMoveBase
 	public override void initialize()
 	{
 		base.initialize();
-		_time = 0.5f;
+		_time = ANIMATION_TIME;
 		if (linkedAnimation)
 		{
 			fromPoint = ballTransform.position - linkedTransform.position;
@@ -29,13 +29,13 @@ public class AnimMoveOnCubeOutside : AnimMoveBase
 			fromPoint = ballTransform.position;
 			// Unlinked points are snapped world positions: one unit ahead, then one unit down from
 			// there.
-			middlePoint = fromPoint + 1f * ballTransform.forward;
+			middlePoint = fromPoint + DISTANCE * ballTransform.forward;
 			middlePoint = SimpleOperations.getRoundedVector(middlePoint);
-			toPoint = middlePoint - 1f * ballTransform.up;
+			toPoint = middlePoint - DISTANCE * ballTransform.up;
 			toPoint = SimpleOperations.getRoundedVector(toPoint);
 		}
 		bezierCurves = new BezierCurves(fromPoint, middlePoint);
-		initializeAngles(90f, 180f);
+		initializeAngles(ROTATE_ANGLE, ROTATE_ANGLE_MESH);
 	}
 
 	public override void onAnimation()
@@ -43,14 +43,14 @@ public class AnimMoveOnCubeOutside : AnimMoveBase
 		// First half: curve parameter 0 to 1 as _time falls from 0.5 to 0.25.
 		if (_time > 0.25f)
 		{
-			Vector3 vector = bezierCurves.calculate(1f - (_time - 0.25f) / 0.25f);
+			Vector3 curvePoint = bezierCurves.calculate(1f - (_time - 0.25f) / 0.25f);
 			if (linkedAnimation)
 			{
-				ballTransform.position = linkedTransform.position + vector;
+				ballTransform.position = linkedTransform.position + curvePoint;
 			}
 			else
 			{
-				ballTransform.position = vector;
+				ballTransform.position = curvePoint;
 			}
 		}
 		else if (_time > 0f)
@@ -70,29 +70,29 @@ public class AnimMoveOnCubeOutside : AnimMoveBase
 				bezierCurves = new BezierCurves(middlePoint, toPoint);
 				setMiddlePoint = true;
 			}
-			Vector3 vector2 = bezierCurves.calculate(1f - _time / 0.25f);
+			Vector3 curvePoint = bezierCurves.calculate(1f - _time / 0.25f);
 			if (linkedAnimation)
 			{
-				ballTransform.position = linkedTransform.position + vector2;
+				ballTransform.position = linkedTransform.position + curvePoint;
 			}
 			else
 			{
-				ballTransform.position = vector2;
+				ballTransform.position = curvePoint;
 			}
 		}
 		// The 90-degree turn happens only between 0.375 and 0.125 s left; after that the rotation
 		// snaps to its final value.
 		if (_time <= 0.375f && _time >= 0.125f)
 		{
-			float angle = 90f * Time.deltaTime / 0.25f;
+			float angle = ROTATE_ANGLE * Time.deltaTime / 0.25f;
 			ballTransform.RotateAround(ballTransform.position, ballTransform.right, angle);
 		}
 		else if (_time < 0.125f)
 		{
 			ballTransform.rotation = toAngle;
 		}
-		float angle2 = 180f * Time.deltaTime / 0.5f;
-		ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, angle2);
+		float meshAngle = ROTATE_ANGLE_MESH * Time.deltaTime / ANIMATION_TIME;
+		ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, meshAngle);
 	}
 
 	/// <summary>

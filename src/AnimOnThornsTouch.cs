@@ -19,8 +19,8 @@ public class AnimOnThornsTouch : GameAnimationBase
 	public override void initialize()
 	{
 		ballTransform = _animParams.getElementBall().getTransform();
-		_time = 1f;
-		_delayOnEnd = 0.5f;
+		_time = ANIMATION_TIME;
+		_delayOnEnd = ANIMATION_DELAY_ON_END;
 		fromPoint = ballTransform.position;
 		toPoint = fromPoint;
 	}
@@ -29,13 +29,13 @@ public class AnimOnThornsTouch : GameAnimationBase
 	{
 		// Breaks the ball along its fall direction and hides the heat tint, without sound or
 		// vibration.
-		ElementBall component = ballTransform.GetComponent<ElementBall>();
-		Vector3 fallDirection = component.getFallDirection();
-		component.partsHolder.DestroyAnimation(fallDirection);
-		MeshRenderer component2 = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
-		if (component2 != null)
+		ElementBall ball = ballTransform.GetComponent<ElementBall>();
+		Vector3 fallDirection = ball.getFallDirection();
+		ball.partsHolder.DestroyAnimation(fallDirection);
+		MeshRenderer meshRenderer = ballTransform.GetComponentInChildren<BallHotColor>().GetComponent<MeshRenderer>();
+		if (meshRenderer != null)
 		{
-			component2.enabled = false;
+			meshRenderer.enabled = false;
 		}
 	}
 

@@ -73,49 +73,49 @@ public class AnimParamsBirdFly : GameAnimationParamsBase {
 
 	public float getStartLengthRight()
 	{
-		float stl = 1f;
+		float length = 1f;
 		// Bottom starts sit half as far to the side: right is ±0.5 against ±1 for top starts.
 		if(_startType == LevelParams.BirdFlyStartType.BottomRight || _startType == LevelParams.BirdFlyStartType.BottomLeft)
 		{
-			stl /= 2f;
+			length /= 2f;
 		}
 		if(_startType == LevelParams.BirdFlyStartType.TopRight || _startType == LevelParams.BirdFlyStartType.BottomRight)
 		{
-			return stl;
+			return length;
 		}
-		return -stl;
+		return -length;
 	}
 	
 	public float getStartLengthTop()
 	{
-		float stl = 0.5f;
+		float length = 0.5f;
 		if(_startType == LevelParams.BirdFlyStartType.TopLeft || _startType == LevelParams.BirdFlyStartType.TopRight)
 		{
-			return stl;
+			return length;
 		}
-		return -stl;
+		return -length;
 	}
 
 	public float getRotateAngle()
 	{
-		float stl = 0;
+		float angle = 0;
 		if(_rotateType == LevelParams.BirdFlyRotateType.Degree60)
 		{
-			stl = 60f;
+			angle = 60f;
 		}
 		else if(_rotateType == LevelParams.BirdFlyRotateType.Degree90)
 		{
-			stl = 90f;
+			angle = 90f;
 		}
 		else if(_rotateType == LevelParams.BirdFlyRotateType.Degree120)
 		{
-			stl = 120f;
+			angle = 120f;
 		}
 		// Left starts roll the opposite way, so the motion mirrors the right starts.
 		if(_startType == LevelParams.BirdFlyStartType.TopLeft || _startType == LevelParams.BirdFlyStartType.BottomLeft)
 		{
-			return -stl;
+			return -angle;
 		}
-		return stl;
+		return angle;
 	}
 }

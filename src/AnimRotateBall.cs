@@ -28,7 +28,7 @@ public class AnimRotateBall : GameAnimationBase
 	/// </summary>
 	public override void initialize()
 	{
-		_time = 0.3f;
+		_time = ANIMATION_TIME;
 		ballTransform = _animParams.getElementBall().getTransform();
 		ballMeshTransform = _animParams.getElementBall().getBallMeshTransform();
 		fromAngle = ballTransform.rotation;
@@ -51,7 +51,7 @@ public class AnimRotateBall : GameAnimationBase
 	public override void onAnimation()
 	{
 		// Turns frame by frame; end snaps to the exact target rotation.
-		float angle = rotateAngle * Time.deltaTime / 0.3f;
+		float angle = rotateAngle * Time.deltaTime / ANIMATION_TIME;
 		ballTransform.RotateAround(ballTransform.position, ballTransform.up, angle);
 		ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.up, 0f - angle);
 	}

@@ -16,7 +16,7 @@ public class AnimTeleportation : GameAnimationBase
 	/// </summary>
 	public override void initialize()
 	{
-		_time = 0.4f;
+		_time = ANIMATION_TIME;
 		animBallScale = Object.FindObjectOfType<AnimBallScale>();
 	}
 
@@ -31,11 +31,11 @@ public class AnimTeleportation : GameAnimationBase
 
 	public override void onAnimationEnd()
 	{
-		Transform transform = _animParams.getElementBall().getTransform();
+		Transform ballTransform = _animParams.getElementBall().getTransform();
 		Vector3 toPosition = ((AnimParamsTeleportation)_animParams).getToPosition();
 		// Position is snapped only horizontally; the star effect uses the unrounded target.
-		transform.position = SimpleOperations.getRoundedVector(toPosition, roundY: false);
-		transform.rotation = ((AnimParamsTeleportation)_animParams).getToRotation();
+		ballTransform.position = SimpleOperations.getRoundedVector(toPosition, roundY: false);
+		ballTransform.rotation = ((AnimParamsTeleportation)_animParams).getToRotation();
 		ParticlesBase.createBase(ResourcesBase.load("Prefabs/Explosion/ExplosionStar2") as GameObject, toPosition, "ExplosionStar");
 		_animParams.getElementBall().onBallChangePosition();
 		// Scale out runs only after the ball has been moved and the change reported.

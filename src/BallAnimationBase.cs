@@ -75,8 +75,8 @@ public class BallAnimationBase : GameAnimationBase {
 		{
 			// Spreads the mesh rotation over the duration frame by frame; onAnimationEnd then sets
 			// the exact final rotation.
-			float v = rotateAngleMesh * Time.deltaTime / getAnimationTime();
-			ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, v);
+			float angle = rotateAngleMesh * Time.deltaTime / getAnimationTime();
+			ballMeshTransform.RotateAround(ballMeshTransform.position, ballTransform.right, angle);
 		}
 	}
 	
@@ -124,9 +124,8 @@ public class BallAnimationBase : GameAnimationBase {
 	{
 		// Keeps the mesh at its current offset from the ball.
 		Vector3 diff = ballTransform.position - ballMeshTransform.position;
-		Vector3 v = getBallNextPosition();
 		
-		return v - diff;
+		return getBallNextPosition() - diff;
 	}
 
 	/// <summary>

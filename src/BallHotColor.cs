@@ -28,14 +28,14 @@ public class BallHotColor : MonoBehaviour
 	{
 		// Example: value 2.25 gives 127, so g = b = 0.498. Above 4.5 it goes negative and is not
 		// clamped.
-		int num = (int)(255f * (4.5f - value) / 4.5f);
+		int channelValue = (int)(255f * (HOT_FAIL_TIME - value) / HOT_FAIL_TIME);
 		// Material is updated only when the whole step value changes.
-		if (num != colorOld)
+		if (channelValue != colorOld)
 		{
-			color.g = (float)num / 255f;
-			color.b = (float)num / 255f;
+			color.g = channelValue / 255f;
+			color.b = channelValue / 255f;
 			material.SetColor("_Color", color);
 		}
-		colorOld = num;
+		colorOld = channelValue;
 	}
 }
