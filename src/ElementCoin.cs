@@ -42,8 +42,8 @@ public class ElementCoin : LevelElementBase {
         updateBase();
         if (!TimeController.getPause()) {
             // Spins at 50 degrees per second and stops while paused.
-            float v = 50 * Time.deltaTime;
-            modelTransform.localEulerAngles += new Vector3(0, v, 0);
+            float angle = 50 * Time.deltaTime;
+            modelTransform.localEulerAngles += new Vector3(0, angle, 0);
         }
     }
 

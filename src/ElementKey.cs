@@ -37,8 +37,8 @@ public class ElementKey : LevelElementBase {
         updateBase();
         if (!TimeController.getPause()) {
             // Turns at 50 degrees per second about the local Z axis while not paused.
-            float v = 50 * Time.deltaTime;
-            transform.localEulerAngles += new Vector3(0, 0, v);
+            float angle = 50 * Time.deltaTime;
+            transform.localEulerAngles += new Vector3(0, 0, angle);
         }
     }
 

@@ -31,9 +31,9 @@ public class ElementLaser : LevelElementBase {
         }
 
         Transform model = transform.Find("Model");
-        int numberOfLavers = 4;
-        lasersGameObjects = new GameObject[numberOfLavers];
-        for (int i = 0; i < numberOfLavers; i++) {
+        int numberOfLasers = 4;
+        lasersGameObjects = new GameObject[numberOfLasers];
+        for (int i = 0; i < numberOfLasers; i++) {
             // Expects children named Laser1 to Laser4 under Model.
             lasersGameObjects[i] = model.Find("Laser" + (i + 1).ToString()).gameObject;
         }

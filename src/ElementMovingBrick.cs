@@ -15,7 +15,7 @@ public class ElementMovingBrick : LevelElementBase {
 
     private Vector3 fromPoint, toPoint;
     private float time, movingTime;
-    private bool immobility, direction;
+    private bool immobility, movingBack;
 
     public static ElementMovingBrick getElement(GameObject movingBrickGO, int movingDistance) {
         ElementMovingBrick element = movingBrickGO.AddComponent<ElementMovingBrick>();
@@ -42,7 +42,7 @@ public class ElementMovingBrick : LevelElementBase {
 
         time = movingTime;
         immobility = false;
-        direction = false;
+        movingBack = false;
     }
 
     public void setBall(ElementBall ball) {
@@ -92,7 +92,7 @@ public class ElementMovingBrick : LevelElementBase {
             } else {
                 if (time > 0) {
                     float percent;
-                    if (direction) {
+                    if (movingBack) {
                         percent = time / movingTime;
                     } else {
                         // Going out, percent rises from 0 to 1; going back, it falls from 1 to 0
@@ -103,14 +103,14 @@ public class ElementMovingBrick : LevelElementBase {
                 } else {
                     // Snaps to the exact end point so float error does not build up over many
                     // trips.
-                    if (direction) {
+                    if (movingBack) {
                         getTransform().position = fromPoint;
                     } else {
                         getTransform().position = toPoint;
                     }
                     time = IMMOBILITY_TIME;
                     immobility = true;
-                    direction = !direction;
+                    movingBack = !movingBack;
                 }
                 // The ball is told about every frame of movement, including the final snap.
                 if (_ball != null) {

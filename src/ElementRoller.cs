@@ -115,8 +115,7 @@ public class ElementRoller : LevelElementBase
 				// full DISTANCE.
 				float deltaPosPercent = Time.deltaTime / ANIMATION_TIME;
 				
-				float deltaPos = deltaPosPercent;
-				_transform.position += (toPoint - fromPoint) * deltaPos;
+				_transform.position += (toPoint - fromPoint) * deltaPosPercent;
 				
 				// Two full turns of the model per step, for example about 12 degrees at 60 fps.
 				float deltaRot = 720.0f * Time.deltaTime / ANIMATION_TIME;				

@@ -147,20 +147,20 @@ public class ElementThornsDynamic : LevelElementBase
 			{
 				if(moveAnimation)
 				{
-					float temp;
+					float percent;
 					
 					// Not up means sliding up: time goes 0.2 to 0, so the parameter goes 1 to 0,
 					// from down to up.
 					if(!thornsUp)
 					{
-						temp = time / ANIMATION_TIME;
-						modelTransform.localPosition = bezierCurves.calculate( temp );
+						percent = time / ANIMATION_TIME;
+						modelTransform.localPosition = bezierCurves.calculate( percent );
 					}
 					else
 					{
 						// Sliding down: the parameter goes 0 to 1, from up to down.
-						temp = 1.0f - (time / ANIMATION_TIME);
-						modelTransform.localPosition = bezierCurves.calculate( temp );
+						percent = 1.0f - (time / ANIMATION_TIME);
+						modelTransform.localPosition = bezierCurves.calculate( percent );
 					}
 				}
 			}

@@ -230,12 +230,12 @@ public class GameMainController : MonoBehaviour
 							Vector3 ballPosition = levelController.getElementBall().getPosition();
 							Vector3 ballFallDirection = levelController.getElementBall().getFallDirection();
 							
-							Vector3 v1 = SimpleOperations.getRoundedVector(ballPosition, false);
-							Vector3 v2 = SimpleOperations.getRoundedVector(ballPosition + ballFallDirection * 0.5f, false );
+							Vector3 ballCell = SimpleOperations.getRoundedVector(ballPosition, false);
+							Vector3 halfStepCell = SimpleOperations.getRoundedVector(ballPosition + ballFallDirection * 0.5f, false );
 							
 							// If half a step along the fall direction stays in the same cell, the
 							// fall begins from standing.
-							if(v1 == v2)
+							if(ballCell == halfStepCell)
 							{
 								standStart = true;
 							}
@@ -353,8 +353,8 @@ public class GameMainController : MonoBehaviour
 		
 		checkAnimBallScale();
 			
-		bool standartCheck = true;
-		if(standartCheck)
+		bool standardCheck = true;
+		if(standardCheck)
 		{						
 			GameTouchType gameTouchType = touchController.getGameTouchType();
 			if( 	gameTouchType == GameTouchType.None

@@ -61,13 +61,11 @@ public class GameTouchButton : MonoBehaviour
         }
         else if (type == GameTouchType.LookAround)
         {
-            Vector3 look_around = new Vector3(0f, 70f, 0f);
-            return look_around;
+            return new Vector3(0f, 70f, 0f);
         }
         else if (type == GameTouchType.ViewLevel)
         {
-            Vector3 view_level = UIGroups.getUIGroupPosition(UIGroupType.ViewLevel) + new Vector3(0f, 70f, 0f);
-            return view_level;
+            return UIGroups.getUIGroupPosition(UIGroupType.ViewLevel) + new Vector3(0f, 70f, 0f);
         }
         else
         {

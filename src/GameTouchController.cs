@@ -90,14 +90,12 @@ public class GameTouchController : MonoBehaviour
 	/// </summary>
 	public float getTouchDeltaX()
     {
-        float dirX = touchPositionStart.x - touchPositionNow.x;
-        return dirX;
+        return touchPositionStart.x - touchPositionNow.x;
     }
 
 	public float getTouchDeltaZ()
     {
-        float dirZ = touchPositionStart.z - touchPositionNow.z;
-        return dirZ;
+        return touchPositionStart.z - touchPositionNow.z;
     }
 
 	private void Update()
@@ -206,16 +204,16 @@ public class GameTouchController : MonoBehaviour
 				// Keys are polled only while no on-screen button is held.
 				if (!touchNow && controllable)
 				{
-					checkKeyKode(KeyCode.UpArrow);
-					checkKeyKode(KeyCode.LeftArrow);
-					checkKeyKode(KeyCode.RightArrow);
+					checkKeyCode(KeyCode.UpArrow);
+					checkKeyCode(KeyCode.LeftArrow);
+					checkKeyCode(KeyCode.RightArrow);
 
-					checkKeyKode(KeyCode.Space);
+					checkKeyCode(KeyCode.Space);
 
-					checkKeyKode(KeyCode.Return);
+					checkKeyCode(KeyCode.Return);
 
 					// Treated like Space and Return as a jump key.
-					checkKeyKode((KeyCode)10);
+					checkKeyCode((KeyCode)10);
 				}
             }
         }
@@ -322,7 +320,7 @@ public class GameTouchController : MonoBehaviour
     /// One key at a time: after a press, other keys are ignored until that key is released, which
     /// sets touchType back to None.
     /// </summary>
-    private void checkKeyKode(KeyCode code)
+    private void checkKeyCode(KeyCode code)
     {
         if (!keyboardTouch)
         {
@@ -377,7 +375,7 @@ public class GameTouchController : MonoBehaviour
                     touchType = GameTouchType.None;
 
                     keyboardTouch = false;
-                    keyboardButton = 0;
+                    keyboardButton = KeyCode.None;
                 }
             }
         }

@@ -6,22 +6,22 @@ public class LaserCellColor : MonoBehaviour {
 	public Texture Yellow;
 	public Texture Red;
 	
-	Renderer rendere;
+	Renderer targetRenderer;
 	
 	void Awake(){
-		rendere = GetComponent<Renderer>();
+		targetRenderer = GetComponent<Renderer>();
 	}
 	
 	public void SetColor (LaserParams.ColorType colorType){
 		switch (colorType) {
 		case LaserParams.ColorType.Green:
-			rendere.material.mainTexture = Green;
+			targetRenderer.material.mainTexture = Green;
 			break;
 		case LaserParams.ColorType.Yellow:
-			rendere.material.mainTexture = Yellow;
+			targetRenderer.material.mainTexture = Yellow;
 			break;
 		case LaserParams.ColorType.Red:
-			rendere.material.mainTexture = Red;
+			targetRenderer.material.mainTexture = Red;
 			break;
 		}
 	}

@@ -123,18 +123,14 @@ public class LevelController : MonoBehaviour {
 		}
 
 
-		BallMoveParams moveParams = BallMoveParams.getParams(ballAround, onMovingBrick);
-
-		return moveParams;
+		return BallMoveParams.getParams(ballAround, onMovingBrick);
 	}
 
 	public BallJumpParams getBallJumpParams(bool springboardJump){
 
 		ElementsAround ballAround = levelElements.getElementsAroundBall(ball);
 
-		BallJumpParams jumpParams = BallJumpParams.getParams(ballAround, springboardJump);
-
-		return jumpParams;
+		return BallJumpParams.getParams(ballAround, springboardJump);
 	}
 
 	public LevelElementBase getBallBottomElement(){
@@ -247,7 +243,7 @@ public class LevelController : MonoBehaviour {
 			ballHotTime += Time.deltaTime;
 			ball.setHotTime(ballHotTime);
 
-			if(ballHotTime >= 4.5f){
+			if(ballHotTime >= BallHotColor.HOT_FAIL_TIME){
 
 				_gameMainController.startAnimHotFail();
 			}
@@ -275,7 +271,7 @@ public class LevelController : MonoBehaviour {
 
 		// The fall direction is reversed and rounded, so exactly one axis is expected to be
 		// nonzero.
-		Vector3 fallDirection = SimpleOperations.getRoundedVector(ball.getFallDirection() * -1f, false);;
+		Vector3 fallDirection = SimpleOperations.getRoundedVector(ball.getFallDirection() * -1f, false);
 		Vector3 correctBallPosition = bottomBrick.getTransform().position + fallDirection;
 		Vector3 ballPosition = ball.getPosition();
 
@@ -325,14 +321,14 @@ public class LevelController : MonoBehaviour {
 	/// </summary>
 	private bool isCorrectPosition(float fall, float ballPosition, float correctPosition){
 
-		float posCorrectionCoof = 0.15f;
+		float posCorrectionTolerance = 0.15f;
 
-		if(fall > 0f && ballPosition + posCorrectionCoof >= correctPosition){
+		if(fall > 0f && ballPosition + posCorrectionTolerance >= correctPosition){
 
 			return true;
 		}
 
-		if(fall < 0f && ballPosition - posCorrectionCoof <= correctPosition){
+		if(fall < 0f && ballPosition - posCorrectionTolerance <= correctPosition){
 
 			return true;
 		}
@@ -342,13 +338,13 @@ public class LevelController : MonoBehaviour {
 
 	public void onBallCollision(Collider other)
 	{
-		GameObject obj = other.gameObject;
+		GameObject otherGO = other.gameObject;
 
 		// Only objects whose tag names a LevelElementType are handled. Other colliders are
 		// ignored.
-		if(levelElements.isLevelElementTag(obj.tag)){
+		if(levelElements.isLevelElementTag(otherGO.tag)){
 
-			LevelElementBase element = obj.GetComponent<LevelElementBase>();
+			LevelElementBase element = otherGO.GetComponent<LevelElementBase>();
 
 			LevelElementType elementType = element.getElementType();
 
@@ -498,7 +494,7 @@ public class LevelController : MonoBehaviour {
 
 			SoundController.instance.PlayExit();
 
-			StartCoroutine(OnLevelComplate(starsCount));
+			StartCoroutine(OnLevelComplete(starsCount));
 
 		}
 	}
@@ -506,7 +502,7 @@ public class LevelController : MonoBehaviour {
 	/// <summary>
 	/// Waits 2 seconds so the exit animation can play before the scene reports completion.
 	/// </summary>
-	private IEnumerator OnLevelComplate(int starsCount)
+	private IEnumerator OnLevelComplete(int starsCount)
 	{
 		FindObjectOfType<BallPartsHolder>().ExitAnimation ();
 		yield return new WaitForSeconds(2f);

@@ -43,7 +43,7 @@ public abstract class LevelElementBase : MonoBehaviour {
 
     public List<Renderer> _modelRenderers;
 
-    public  List<Material> _modelMaterailsShared, _modelMaterailsTransparent;
+    public  List<Material> _modelMaterialsShared, _modelMaterialsTransparent;
 
     private bool _isSharedMaterialsEnabled;
 
@@ -74,18 +74,18 @@ public abstract class LevelElementBase : MonoBehaviour {
                 }
             }
 
-            _modelMaterailsShared = new List<Material>();
-            _modelMaterailsTransparent = new List<Material>();
+            _modelMaterialsShared = new List<Material>();
+            _modelMaterialsTransparent = new List<Material>();
             // Index i in both material lists matches index i in _modelRenderers; setMaterialColor
             // relies on that pairing.
             for (int i = 0; i < _modelRenderers.Count; i++) {
-                _modelMaterailsShared.Add(_modelRenderers[i].sharedMaterial);
-                Texture t = _modelRenderers[i].sharedMaterial.mainTexture;
+                _modelMaterialsShared.Add(_modelRenderers[i].sharedMaterial);
+                Texture texture = _modelRenderers[i].sharedMaterial.mainTexture;
                 // Each renderer gets its own transparent material that keeps the texture of its
                 // shared material.
                 Material transparentMaterial = MaterialBase.getMobileUnlitTransparent(color);
-                transparentMaterial.mainTexture = t;
-                _modelMaterailsTransparent.Add(transparentMaterial);
+                transparentMaterial.mainTexture = texture;
+                _modelMaterialsTransparent.Add(transparentMaterial);
                 _isSharedMaterialsEnabled = false;
             }
 
@@ -137,8 +137,8 @@ public abstract class LevelElementBase : MonoBehaviour {
         enabled = false;
         if (destroyGameObject) {
             // The transparent materials were made for this element's renderers, which go with it.
-            if (_modelMaterailsTransparent != null) {
-                foreach (Material material in _modelMaterailsTransparent) {
+            if (_modelMaterialsTransparent != null) {
+                foreach (Material material in _modelMaterialsTransparent) {
                     Destroy(material);
                 }
             }
@@ -174,7 +174,7 @@ public abstract class LevelElementBase : MonoBehaviour {
         if (alpha == ALPHA_MAX && !_isSharedMaterialsEnabled) {
             for (int i = 0; i < _modelRenderers.Count; i++) {
                 if (_modelRenderers[i] != null) {
-                    _modelRenderers[i].material = _modelMaterailsShared[i];
+                    _modelRenderers[i].material = _modelMaterialsShared[i];
                 }
             }
             _isSharedMaterialsEnabled = true;
@@ -182,7 +182,7 @@ public abstract class LevelElementBase : MonoBehaviour {
             if (_isSharedMaterialsEnabled) {
                 for (int i = 0; i < _modelRenderers.Count; i++) {
                     if (_modelRenderers[i] != null) {
-                        _modelRenderers[i].material = _modelMaterailsTransparent[i];
+                        _modelRenderers[i].material = _modelMaterialsTransparent[i];
                     }
                 }
                 _isSharedMaterialsEnabled = false;
@@ -280,8 +280,7 @@ public abstract class LevelElementBase : MonoBehaviour {
         if (!isStaticPosition()) {
             position = _transform.position;
         }
-        float distanceToCamera = (position - ElementBall.getCameraPosition()).sqrMagnitude;
-        return distanceToCamera;
+        return (position - ElementBall.getCameraPosition()).sqrMagnitude;
     }
 
 }

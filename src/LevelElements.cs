@@ -61,7 +61,7 @@ public class LevelElements : MonoBehaviour {
 
 	/// <summary>
 	/// Each object's tag is parsed as a LevelElementType, and a factory is chosen for it. The index
-	/// typeInd matches across elements and the position arrays. numberInLevelElements stores it so
+	/// elementIndex matches across elements and the position arrays. numberInLevelElements stores it so
 	/// destroyElement can clear the slot.
 	/// </summary>
 	public void initialize(){
@@ -76,7 +76,7 @@ public class LevelElements : MonoBehaviour {
 		positionY = new float[allElementsCount];
 		positionZ = new float[allElementsCount];
 
-		int movingBrickCount = 0;
+		int brickCount = 0;
 		int teleportCount = 0;
 		int laserCount = 0;
 
@@ -84,7 +84,7 @@ public class LevelElements : MonoBehaviour {
 		int[] teleportTemp = new int[allElementsCount];
 		int[] laserTemp = new int[allElementsCount];
 
-		int typeInd = 0;
+		int elementIndex = 0;
 
 		foreach(GameObject elementGO in allElementsGO){
 
@@ -97,19 +97,19 @@ public class LevelElements : MonoBehaviour {
 
 				if(type == LevelElementType.Brick){
 					
-					elements[typeInd] = ElementBrick.getElement(elementGO);
+					elements[elementIndex] = ElementBrick.getElement(elementGO);
 
 				}else if(type == LevelElementType.FallingBrick){
 					
-					elements[typeInd] = ElementFallingBrick.getElement(elementGO);
+					elements[elementIndex] = ElementFallingBrick.getElement(elementGO);
 					
 				}else if(type == LevelElementType.IceBrick){
 					
-					elements[typeInd] = ElementIceBrick.getElement(elementGO);
+					elements[elementIndex] = ElementIceBrick.getElement(elementGO);
 					
 				}else if(type == LevelElementType.Key){
 					
-					elements[typeInd] = ElementKey.getElement(elementGO);
+					elements[elementIndex] = ElementKey.getElement(elementGO);
 					keysCount ++;
 					
 				}else if(type == LevelElementType.Exit){
@@ -121,25 +121,25 @@ public class LevelElements : MonoBehaviour {
 						SLog.logError("LevelController: Only 1 element \"Exit\" must be on level!");
 					}
 
-					elements[typeInd] = ElementExit.getElementExit(elementGO);
-					exitNum = typeInd;
+					elements[elementIndex] = ElementExit.getElementExit(elementGO);
+					exitNum = elementIndex;
 					
 				}else if(type == LevelElementType.Coin){
 					
-					elements[typeInd] = ElementCoin.getElement(elementGO);
+					elements[elementIndex] = ElementCoin.getElement(elementGO);
 					coinsCount ++;
 
 				}else if(type == LevelElementType.Thorns){
 					
-					elements[typeInd] = ElementThorns.getElement(elementGO);
+					elements[elementIndex] = ElementThorns.getElement(elementGO);
 					
 				}else if(type == LevelElementType.ThornsDynamic){
 					
-					elements[typeInd] = ElementThornsDynamic.getElement(elementGO);
+					elements[elementIndex] = ElementThornsDynamic.getElement(elementGO);
 					
 				}else if(type == LevelElementType.Springboard){
 
-					elements[typeInd] = ElementSpringboard.getElement(elementGO);
+					elements[elementIndex] = ElementSpringboard.getElement(elementGO);
 
 				}else if(type == LevelElementType.Timer){
 
@@ -166,46 +166,44 @@ public class LevelElements : MonoBehaviour {
 
 					Destroy(timerParams);
 
-					elements[typeInd] = elementTimer;
+					elements[elementIndex] = elementTimer;
 
 				}else if(type == LevelElementType.Teleport){
 
-					ElementTeleport elementTeleport = ElementTeleport.getElement(elementGO);
+					elements[elementIndex] = ElementTeleport.getElement(elementGO);
 
-					elements[typeInd] = elementTeleport;
-
-					teleportTemp[teleportCount] = typeInd;
+					teleportTemp[teleportCount] = elementIndex;
 					teleportCount ++;
 
 				}else if(type == LevelElementType.HotBrick){
 
-					elements[typeInd] = ElementHotBrick.getElement(elementGO);
+					elements[elementIndex] = ElementHotBrick.getElement(elementGO);
 
 				}else if(type == LevelElementType.Fiery){
 				
-					elements[typeInd] = ElementFiery.getElement(elementGO);
+					elements[elementIndex] = ElementFiery.getElement(elementGO);
 				
 				}else if(type == LevelElementType.Roller){
 				
-					elements[typeInd] = ElementRoller.getElement(elementGO, this);
+					elements[elementIndex] = ElementRoller.getElement(elementGO, this);
 				
 				}else if(type == LevelElementType.MovingBrick){
 				
-					elements[typeInd] = elementGO.GetComponent<ElementMovingBrick>();	
+					elements[elementIndex] = elementGO.GetComponent<ElementMovingBrick>();	
 				
 				}else if(type == LevelElementType.Laser){
 
-					elements[typeInd] = ElementLaser.getElement(elementGO);
-					laserTemp[laserCount] = typeInd;
+					elements[elementIndex] = ElementLaser.getElement(elementGO);
+					laserTemp[laserCount] = elementIndex;
 					laserCount++;
 
 				}else if(type == LevelElementType.LaserButton){
 
-					elements[typeInd] = ElementLaserButton.getElement(elementGO);
+					elements[elementIndex] = ElementLaserButton.getElement(elementGO);
 
 				}else if(type == LevelElementType.Pill){
 
-					elements[typeInd] = ElementPill.getElement(elementGO);
+					elements[elementIndex] = ElementPill.getElement(elementGO);
 				}
 
 			}catch(System.Exception ex){
@@ -215,23 +213,23 @@ public class LevelElements : MonoBehaviour {
 				}
 			}	
 			
-			if(elements[typeInd] == null){
+			if(elements[elementIndex] == null){
 				
 				levelError = true;
 				SLog.logError("LevelController: Error in level element tag == " + elementGO.tag);
 			}
 
-			if(elements[typeInd] != null){
+			if(elements[elementIndex] != null){
 
-				elements[typeInd].numberInLevelElements = typeInd;
+				elements[elementIndex].numberInLevelElements = elementIndex;
 
 				// Only elements the ball can move on go into brickNums. Collision checks scan this
 				// list alone.
-				if(elements[typeInd].isCanMoveOnElement()){
+				if(elements[elementIndex].isCanMoveOnElement()){
 
-					brickElementsTemp[movingBrickCount] = typeInd;
+					brickElementsTemp[brickCount] = elementIndex;
 
-					movingBrickCount ++;
+					brickCount ++;
 				}
 			}
 			
@@ -253,19 +251,19 @@ public class LevelElements : MonoBehaviour {
 				SLog.logError("LevelController: Element \"" + elementGO.tag + "\" have error in position: " + pos);
 			}
 			
-			positionX[typeInd] = pos.x;
-			positionY[typeInd] = pos.y;
-			positionZ[typeInd] = pos.z;
+			positionX[elementIndex] = pos.x;
+			positionY[elementIndex] = pos.y;
+			positionZ[elementIndex] = pos.z;
 			
-			typeInd++;
+			elementIndex++;
 		}
 
 		allElementsGO.Clear();
 		allElementsGO = null;
 
-		brickNums = new int[movingBrickCount];
+		brickNums = new int[brickCount];
 
-		for(int i = 0; i < movingBrickCount; i++){
+		for(int i = 0; i < brickCount; i++){
 
 			brickNums[i] = brickElementsTemp[i];
 		}
@@ -316,9 +314,7 @@ public class LevelElements : MonoBehaviour {
 
 	public bool isLevelElementTag(string tag){
 
-		System.Array arr = getLevelElementTags();
-
-		foreach(LevelElementType type in arr){
+		foreach(LevelElementType type in getLevelElementTags()){
 
 			if(tag == type.ToString()){
 
@@ -787,19 +783,17 @@ public class LevelElements : MonoBehaviour {
 			}
 		}
 
-		float levelBorderLength = LEVEL_BORDER_LENGTH;
-
 		if(max){
 
-			x = x + levelBorderLength;
-			y = y + levelBorderLength;
-			z = z + levelBorderLength;
+			x = x + LEVEL_BORDER_LENGTH;
+			y = y + LEVEL_BORDER_LENGTH;
+			z = z + LEVEL_BORDER_LENGTH;
 
 		}else{
 
-			x = x - levelBorderLength;
-			y = y - levelBorderLength;
-			z = z - levelBorderLength;
+			x = x - LEVEL_BORDER_LENGTH;
+			y = y - LEVEL_BORDER_LENGTH;
+			z = z - LEVEL_BORDER_LENGTH;
 		}
 
 		return new Vector3(x, y, z);

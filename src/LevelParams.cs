@@ -86,13 +86,13 @@ public class LevelParams : MonoBehaviour
 				levelName.Contains("level") &&
 				levelName.Contains("_"))
 			{			
-				string[] temp = levelName.Split('_');
-				if( temp.Length == 2 )
+				string[] nameParts = levelName.Split('_');
+				if( nameParts.Length == 2 )
 				{
-					string worldString = temp[0];
+					string worldString = nameParts[0];
 					world = int.Parse( worldString.Substring(5, worldString.Length - 5) );
 					
-					string levelString = temp[1];
+					string levelString = nameParts[1];
 					level = int.Parse( levelString.Substring(5, levelString.Length - 5) );
 					
 					return false;

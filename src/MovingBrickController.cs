@@ -45,7 +45,7 @@ public class MovingBrickController : MonoBehaviour {
 							movingBrickParamObject.transform.position + movingBrickParamObject.transform.forward * i,
 							true);
 
-						GameObject createdBrick = (GameObject)Instantiate(ResourcesBase.load("Prefabs/Elements/MovingBrick") as GameObject, 
+						GameObject createdBrick = Instantiate(ResourcesBase.load("Prefabs/Elements/MovingBrick") as GameObject, 
 							                                                  position, movingBrickParamObject.transform.rotation);
 
 						createdBrick.name = "MovingBrick";

@@ -8,7 +8,7 @@ public class ParticlesBase : MonoBehaviour
 		// Random yaw in whole degrees, 0 to 359, so instances are not all aligned.
 		int angle = Random.Range(0, 360);
 		var randomRotation = Quaternion.Euler(0, angle, 0);	
-		var emitter = Instantiate(prefab, position, randomRotation) as GameObject;	
+		var emitter = Instantiate(prefab, position, randomRotation);	
 		emitter.name = name;
 				
 		return (emitter);

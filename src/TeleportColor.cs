@@ -82,7 +82,7 @@ public class TeleportColor : MonoBehaviour
 	{
 		// Full colour throughout while alpha fades from 1 at the start to 0 at the end. Halfway
 		// through, alpha is 0.5.
-		Gradient daGradient = new Gradient();
+		Gradient gradient = new Gradient();
 		
 		GradientColorKey[] colorKey = new GradientColorKey[1];
 		GradientAlphaKey[] alphaKey = new GradientAlphaKey[2];
@@ -92,12 +92,12 @@ public class TeleportColor : MonoBehaviour
 		alphaKey[0].time = 0.0F;
 		alphaKey[1].alpha = 0.0F;
 		alphaKey[1].time = 1.0F;
-		daGradient.SetKeys(colorKey,alphaKey);
+		gradient.SetKeys(colorKey,alphaKey);
 		
 		// MainModule is a struct that writes through to the particle system, so assigning to this
 		// local copy takes effect.
 		ParticleSystem.MainModule particlesMainModule = Particles.main;
 		
-		particlesMainModule.startColor = daGradient;
+		particlesMainModule.startColor = gradient;
 	}
 }

@@ -10,9 +10,9 @@ public class laserrayfx : MonoBehaviour {
     public void Update()
     {
         elapsedTime += Time.deltaTime;
-        float w = Mathf.Cos(2f * Mathf.PI * frequency * elapsedTime);
-        float scaleY = SizeA + (SizeB - SizeA)*0.5f*(1-w);
-        transform.localScale = new Vector3(scaleY, transform.localScale.y, transform.localScale.z);
+        float wave = Mathf.Cos(2f * Mathf.PI * frequency * elapsedTime);
+        float scaleX = SizeA + (SizeB - SizeA)*0.5f*(1-wave);
+        transform.localScale = new Vector3(scaleX, transform.localScale.y, transform.localScale.z);
     }
 
 }
