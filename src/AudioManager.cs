@@ -36,9 +36,9 @@ public class AudioManager : MonoBehaviour
 	
 	private static AudioManager createAudioManager()
 	{
-		GameObject mb = new GameObject("AudioManager");
-		GameObject.DontDestroyOnLoad(mb);
-		AudioManager manager = mb.AddComponent<AudioManager>();
+		GameObject audioManagerGO = new GameObject("AudioManager");
+		GameObject.DontDestroyOnLoad(audioManagerGO);
+		AudioManager manager = audioManagerGO.AddComponent<AudioManager>();
 		
 		manager.Init();
 		

@@ -25,7 +25,7 @@ public class ChooseLevel : MonoBehaviour
 	public GameObject LevelsHolder;
 
 	private float movingTime = 0.5f;
-	private float inversMovingTime;
+	private float inverseMovingTime;
 	private float moveDistance = 2000f;
 	private Vector3 StartLevelHolderPos;
 
@@ -34,7 +34,7 @@ public class ChooseLevel : MonoBehaviour
 	public void Awake()
 	{
 		// Speed is 2000 * 2 = 4000 units per second, so one page moves in 0.5 s.
-		inversMovingTime = 1 / movingTime;
+		inverseMovingTime = 1 / movingTime;
 		// Cached so pages can be placed at absolute offsets: page n sits at start.x - (n - 1) *
 		// 2000.
 		StartLevelHolderPos = LevelsHolder.transform.localPosition;
@@ -93,7 +93,7 @@ public class ChooseLevel : MonoBehaviour
 				}
 				else if(GameSettings.OpenLevels <= 31)
 				{
-					LevelsHolder.transform.localPosition = new Vector3(StartLevelHolderPos.x - 2*moveDistance, StartLevelHolderPos.y, StartLevelHolderPos.z);;
+					LevelsHolder.transform.localPosition = new Vector3(StartLevelHolderPos.x - 2*moveDistance, StartLevelHolderPos.y, StartLevelHolderPos.z);
 					currentPage = 3;
 				}
 				SetCurrentPointer(currentPage, LevelButtons[Mathf.Min(GameSettings.OpenLevels, LevelButtons.Count) - 1].gameObject);
@@ -101,7 +101,7 @@ public class ChooseLevel : MonoBehaviour
 			else
 			{
 				// Worlds already finished open on the last page with no level selected.
-				LevelsHolder.transform.localPosition = new Vector3(StartLevelHolderPos.x - 2*moveDistance, StartLevelHolderPos.y, StartLevelHolderPos.z);;
+				LevelsHolder.transform.localPosition = new Vector3(StartLevelHolderPos.x - 2*moveDistance, StartLevelHolderPos.y, StartLevelHolderPos.z);
 				currentPage = 3;
 				SetCurrentPointer(currentPage, null);
 			}
@@ -117,7 +117,7 @@ public class ChooseLevel : MonoBehaviour
 	public void OnRigthButton()
 	{
 		if(isPagesMoving) return;
-		MovePagesRigth();
+		MovePagesRight();
 	}
 
 	/// <summary>
@@ -131,7 +131,7 @@ public class ChooseLevel : MonoBehaviour
 		SetCurrentPointer(currentPage, null);
 	}
 
-	private void MovePagesRigth()
+	private void MovePagesRight()
 	{
 		if(currentPage == 3) return;
 		StartCoroutine(SmoothMove(-moveDistance));
@@ -150,7 +150,7 @@ public class ChooseLevel : MonoBehaviour
 		float sqrRemainingDistance = (LevelsHolder.transform.localPosition - endPoint).sqrMagnitude;
 		while(sqrRemainingDistance > float.Epsilon)
 		{
-			Vector3 newPosition = Vector3.MoveTowards(LevelsHolder.transform.localPosition, endPoint, this.moveDistance * Time.deltaTime * inversMovingTime);
+			Vector3 newPosition = Vector3.MoveTowards(LevelsHolder.transform.localPosition, endPoint, this.moveDistance * Time.deltaTime * inverseMovingTime);
 			LevelsHolder.transform.localPosition = newPosition;
 			sqrRemainingDistance = (LevelsHolder.transform.localPosition - endPoint).sqrMagnitude;
 			yield return null;

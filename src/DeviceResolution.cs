@@ -22,9 +22,9 @@ public class DeviceResolution
 	private static float getScreenAspectRatio ()
 	{
 		if (Screen.width > Screen.height) {
-			return (float)Screen.width / (float)Screen.height;
+			return (float)Screen.width / Screen.height;
 		} else {
-			return (float)Screen.height / (float)Screen.width;
+			return (float)Screen.height / Screen.width;
 		}
 	}
 
@@ -41,11 +41,11 @@ public class DeviceResolution
 	public static Vector2 getBackgroundInWorldPixels (float textureAspectRatio)
 	{
 		Vector2 screenInWorld = getScreenInWorldPixels ();
-		float X = portSize.y * textureAspectRatio;
-		if (screenInWorld.x > X) {
+		float textureWidth = portSize.y * textureAspectRatio;
+		if (screenInWorld.x > textureWidth) {
 			return	screenInWorld;
 		} else {
-			return	new Vector2 (X, screenInWorld.y); 
+			return	new Vector2 (textureWidth, screenInWorld.y); 
 		}
 	}
 

@@ -24,8 +24,8 @@ public class FramesPerSecond : MonoBehaviour
 			// - 50) / 100 = -7.5.
 			Vector3 position = new Vector3 (-(screenInWorld.x / 2f - 50)/100, 80f, 1.5f);
 
-			GameObject f = TextBase.createText ("FPSText","FPS:\r\nMin:\r\nAvg:", 48, position, TextAlignment.Left, TextAnchor.MiddleLeft);
-			f.AddComponent<FramesPerSecond> ();
+			GameObject fpsText = TextBase.createText ("FPSText","FPS:\r\nMin:\r\nAvg:", 48, position, TextAlignment.Left, TextAnchor.MiddleLeft);
+			fpsText.AddComponent<FramesPerSecond> ();
 
 		}
 	}
@@ -55,8 +55,8 @@ public class FramesPerSecond : MonoBehaviour
 
 			// Interval ended - update GUI text and start new interval
 			if (timeleft <= 0.0) {
-				float fps_accum = accum / frames;
-				fpsTextMesh.text = getText (fps_accum);
+				float intervalFps = accum / frames;
+				fpsTextMesh.text = getText (intervalFps);
 				timeleft = updateInterval;
 				accum = 0;
 				frames = 0;
@@ -70,10 +70,9 @@ public class FramesPerSecond : MonoBehaviour
 		avgCounter++;
 		avgfps += fps;
 
-		string textFromFps = string.Format ("FPS: {0:F2}", fps) + "\r\n" +
+		return string.Format ("FPS: {0:F2}", fps) + "\r\n" +
 			string.Format ("Min: {0:F2}", minfps) + "\r\n" +
 			string.Format ("Avg: {0:F2}", (avgfps / (avgCounter)));
-		return textFromFps;
 	}
 
 }

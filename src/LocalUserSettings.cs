@@ -81,14 +81,14 @@ public class LocalUserSettings
 	public int getLevelStarsCount (int worldNumber, int levelNumber)
 	{
 		// Keyed by scene name, so levels that share a scene name share one star count.
-		string levelSceneName = "Stars_"+SceneBase.getLevelSceneName (worldNumber, levelNumber);
-		return PlayerPrefs.GetInt (levelSceneName, 0);
+		string starsKey = "Stars_"+SceneBase.getLevelSceneName (worldNumber, levelNumber);
+		return PlayerPrefs.GetInt (starsKey, 0);
 	}
 
 	public void setLevelStarsCount (int worldNumber, int levelNumber, int stars)
 	{
-		string levelSceneName = "Stars_"+SceneBase.getLevelSceneName (worldNumber, levelNumber);
-		PlayerPrefs.SetInt (levelSceneName, stars);
+		string starsKey = "Stars_"+SceneBase.getLevelSceneName (worldNumber, levelNumber);
+		PlayerPrefs.SetInt (starsKey, stars);
 		PlayerPrefs.Save ();
 	}
 

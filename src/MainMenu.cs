@@ -53,8 +53,8 @@ public class MainMenu : MonoBehaviour {
     /// <param name="obj">Object.</param>
     public static void SetSelectedGameObject(GameObject obj){
         // Acts on the EventSystem that is current now; passing null clears the selection.
-        EventSystem ev = EventSystem.current;
-        ev.SetSelectedGameObject(obj, new BaseEventData(ev));
+        EventSystem eventSystem = EventSystem.current;
+        eventSystem.SetSelectedGameObject(obj, new BaseEventData(eventSystem));
     }
 
     void Update() {
@@ -185,13 +185,13 @@ public class MainMenu : MonoBehaviour {
         Debug.Log("Select world: " + world);
     }
 
-    public void OnLevelButton (int wolrd, int level) {
+    public void OnLevelButton (int world, int level) {
         PanelLoading.SetActive(true);
         PanelChooseLevel.gameObject.SetActive(false);
 		
         // World 2, level 5 gives "world2_level5"; a scene with that exact name must be in the
         // build.
-        string lvlName = "world" + wolrd.ToString() + "_level" + level.ToString();
+        string lvlName = "world" + world.ToString() + "_level" + level.ToString();
         StartCoroutine(LoadLevel(lvlName));
     }
 

@@ -8,20 +8,17 @@ public class MaterialBase : MonoBehaviour
 {
 	public static Material getMobileDiffuse()
 	{
-		Material material = Instantiate(ResourcesBase.load("Materials/Base/MobileDiffuse")) as Material;
-		return material;
+		return Instantiate(ResourcesBase.load("Materials/Base/MobileDiffuse")) as Material;
 	}
 
 	public static Material getMobileUnlit()
 	{
-		Material material = Instantiate(ResourcesBase.load("Materials/Base/MobileUnlit")) as Material;
-		return material;
+		return Instantiate(ResourcesBase.load("Materials/Base/MobileUnlit")) as Material;
 	}
 
 	public static Material getMobileAlphaBlended()
 	{
-		Material material = Instantiate(ResourcesBase.load("Materials/Base/MobileAlphaBlended")) as Material;
-		return material;
+		return Instantiate(ResourcesBase.load("Materials/Base/MobileAlphaBlended")) as Material;
 	}
 
 	public static Material getTransparentDiffuse(Color color)

@@ -13,16 +13,16 @@ public class MusicManager : MonoBehaviour
 	/// </summary>
 	public static MusicManager getManager()
 	{
-		if (audioManager == null)
+		if (instance == null)
 		{
-			GameObject mgo = ResourcesBase.load("Prefabs/Main/GameMusic") as GameObject;
-			GameObject audioManager_GO = Instantiate(mgo) as GameObject;
-			audioManager_GO.name = "GameMusic";
-			DontDestroyOnLoad(audioManager_GO);
-			audioManager = audioManager_GO.AddComponent<MusicManager>();
+			GameObject musicPrefab = ResourcesBase.load("Prefabs/Main/GameMusic") as GameObject;
+			GameObject musicGO = Instantiate(musicPrefab);
+			musicGO.name = "GameMusic";
+			DontDestroyOnLoad(musicGO);
+			instance = musicGO.AddComponent<MusicManager>();
 		}
 
-		return audioManager;
+		return instance;
 	}
 
 
@@ -73,6 +73,6 @@ public class MusicManager : MonoBehaviour
 		audioSource.Stop();
 	}
 	
-	private static MusicManager audioManager = null;
+	private static MusicManager instance = null;
 
 }

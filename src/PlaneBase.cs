@@ -38,29 +38,29 @@ public class PlaneBase : MonoBehaviour
 	public static GameObject createPlane(string name, string textureName, float width, float height, 
 	                                     Vector3 position, Quaternion rotation, bool boxCollider, bool containsAlpha)
 	{
-		string containsAlphaString = getPrefabNamePlane();
+		string prefabName = getPrefabNamePlane();
 
 		if (containsAlpha)
 		{
 			if (boxCollider)
 			{
-				containsAlphaString =  getPrefabNamePlaneBC();
+				prefabName =  getPrefabNamePlaneBC();
 			}
 		}
 		else
 		{
 			if (boxCollider)
 			{
-				containsAlphaString = getPrefabNamePlaneUnlitBC();
+				prefabName = getPrefabNamePlaneUnlitBC();
 			}
 			else
 			{
-				containsAlphaString = getPrefabNamePlaneUnlit();
+				prefabName = getPrefabNamePlaneUnlit();
 			}
 		}
 
 		
-		GameObject go = Instantiate(ResourcesBase.load(containsAlphaString) as GameObject, position, rotation) as GameObject;
+		GameObject go = Instantiate(ResourcesBase.load(prefabName) as GameObject, position, rotation);
 		// Width and height scale x and z; y stays 1.
 		go.transform.localScale = new Vector3(width, 1, height);
 		go.name = name;

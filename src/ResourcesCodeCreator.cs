@@ -44,11 +44,11 @@ public class ResourcesCodeCreator
 			List<string> fileExtensions = getFileExtensions (type);
 			List<string> files = new List<string> ();
 			foreach (string subFolder in subFolders) {
-				List<string> fileT = getResourcesList (subFolder, fileExtensions);
-				foreach (string file in fileT) {
+				List<string> folderFiles = getResourcesList (subFolder, fileExtensions);
+				foreach (string file in folderFiles) {
 					files.Add (file);
 				}
-				fileT = null;
+				folderFiles = null;
 			}
 			string code = getCode (files);
 			SLog.log (code);

@@ -44,8 +44,8 @@ public class SceneLoading : SceneBase
 		{
 			if (counter < listCount)
 			{
-				string name = list[counter];
-				ResourcesBase.load(name, true);
+				string path = list[counter];
+				ResourcesBase.load(path, true);
 				counter++;
 			}
 			else

@@ -41,8 +41,7 @@ public class TextBase: MonoBehaviour
 
 	private static TextType getBaseTextType()
 	{
-		TextType type = TextType.Arial;
-		return type;
+		return TextType.Arial;
 	}
 
 	/// <summary>

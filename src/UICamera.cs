@@ -19,9 +19,9 @@ public class UICamera : MonoBehaviour
 	{
 		GameObject cameraGO = new GameObject(uiCameraName);
 		cameraGO.layer = UIBase.getUILayer();
-		UICamera component = cameraGO.AddComponent<UICamera>();
-		component.initialize();
-		return component;
+		UICamera newUICamera = cameraGO.AddComponent<UICamera>();
+		newUICamera.initialize();
+		return newUICamera;
 	}
 
 	private void initialize()

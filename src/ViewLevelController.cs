@@ -21,10 +21,10 @@ public class ViewLevelController : MonoBehaviour
 	public static ViewLevelController getViewLevelController (Vector3 levelBorderMin, Vector3 levelBorderMax)
 	{
 		GameObject gameObject = new GameObject("ViewLevel");
-		ViewLevelController component = gameObject.AddComponent<ViewLevelController> ();
-		component.initialize (levelBorderMin, levelBorderMax);
+		ViewLevelController viewLevelController = gameObject.AddComponent<ViewLevelController> ();
+		viewLevelController.initialize (levelBorderMin, levelBorderMax);
 
-		return component;
+		return viewLevelController;
 	}
 
 	private void initialize (Vector3 levelBorderMin, Vector3 levelBorderMax)
@@ -38,7 +38,7 @@ public class ViewLevelController : MonoBehaviour
 
 		// The camera starts at the max corner aimed at the min corner, parented to the pivot so
 		// turning the pivot orbits it.
-		GameObject camera = Instantiate (ResourcesBase.load ("Prefabs/Camera/GameCamera") as GameObject, levelBorderMax, _cameraParentTransform.rotation) as GameObject;
+		GameObject camera = Instantiate (ResourcesBase.load ("Prefabs/Camera/GameCamera") as GameObject, levelBorderMax, _cameraParentTransform.rotation);
 		camera.name	= "ViewLevelCamera";
 		_cameraTransform = camera.transform;
 		//хотя бы так пока
@@ -52,12 +52,12 @@ public class ViewLevelController : MonoBehaviour
 		_cameraParentTransform.localRotation = new Quaternion (0, 0, 0, 0);
 
         // Limits of plus or minus 360 degrees let the view turn a full circle either way.
-        float giriProTest = 360f;
+        float rotationLimit = 360f;
         smoothLook = new SmoothLook();
-		smoothLook.minimumX = -giriProTest;
-		smoothLook.maximumX = giriProTest;
-		smoothLook.minimumY = -giriProTest;
-		smoothLook.maximumY = giriProTest;
+		smoothLook.minimumX = -rotationLimit;
+		smoothLook.maximumX = rotationLimit;
+		smoothLook.minimumY = -rotationLimit;
+		smoothLook.maximumY = rotationLimit;
 		smoothLook.frameCounter = 10;
 		smoothLook.originalRotation = _cameraParentTransform.localRotation;
 	}
@@ -69,10 +69,10 @@ public class ViewLevelController : MonoBehaviour
 	public void lookAt (float deltaPositionX, float deltaPositionZ)
 	{
         //чувствительность
-		smoothLook.rotationY -= (deltaPositionZ - deltaPositionZprev) * 20;
+		smoothLook.rotationY -= (deltaPositionZ - deltaPositionZprev) * sensitivityY;
 		lastFrameSpeedZ = deltaPositionZ - deltaPositionZprev;
 
-		smoothLook.rotationX -= (deltaPositionX - deltaPositionXprev) * 20;
+		smoothLook.rotationX -= (deltaPositionX - deltaPositionXprev) * sensitivityX;
 		lastFrameSpeedX = deltaPositionX - deltaPositionXprev;
 
 		deltaPositionZprev = deltaPositionZ;
@@ -109,8 +109,8 @@ public class ViewLevelController : MonoBehaviour
 		if (Math.Abs (lastFrameSpeedX) <= fadingStepX)
 			lastFrameSpeedX = 0;
 
-		smoothLook.rotationY -= lastFrameSpeedZ * 20;
-		smoothLook.rotationX -= lastFrameSpeedX * 20;
+		smoothLook.rotationY -= lastFrameSpeedZ * sensitivityY;
+		smoothLook.rotationX -= lastFrameSpeedX * sensitivityX;
 		_cameraParentTransform.localRotation = smoothLook.getLocalRotation(true);
 
 	}
